@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Adds nothing to SubPanelBase; the constructor is empty.
+/// </summary>
+public class AchieveSubPanel : SubPanelBase
+{
+    public AchieveSubPanel()
+    {
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class OptionSubPanel : SubPanelBase {
+
+    [SerializeField] private SubPanelBase[] subPanels;
+
+    public override void OnOpen() {
+        base.OnOpen();
+
+        this.initSubPanls();
+    }
+
+    private void initSubPanls() {
+        foreach(var p in this.subPanels) {
+            p.OnOpenParentPanel();
+        }
+
+        this.OpenSubPanel((int)OptionSubPanelEnum.Main);
+    }
+
+
+    public void OpenSubPanel(int index) {
+        var p = this.subPanels[index];
+
+        p.OnOpen();
+    }
+
+    public void CloseSubPanel(int index) {
+        var p = this.subPanels[index];
+        p.OnClose();
+    }
+
+    public enum OptionSubPanelEnum {
+        Main,
+        SerialID,
+        Credit,
+    }
+}
