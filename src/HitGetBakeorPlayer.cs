@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using SOLLATRALocalize;
+using DSSLocalize;
 
 /// <summary>
 /// Hidden pickup that unlocks a bike or a driver the first time the player body touches it.

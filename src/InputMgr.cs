@@ -119,9 +119,9 @@ public class InputMgr : ManagerBase<InputMgr> {
                     break;
                 case GameState.Result:
                     var s = SingletonMonoBehaviour<GUIManagerEx>.Instance.GetPanel<ResultPanel>().GetCurrentSubPanel();
-                    // From Result, confirm goes back to the title only on the Normal sub-panel, so
+                    // From Result, confirm goes back to the title only on the Main sub-panel, so
                     // confirming on any other sub-panel has no effect.
-                    if (s== ResultPanel.SubPanel.Normal)
+                    if (s== ResultSubPanelEnum.Main)
                     {
                         SingletonMonoBehaviour<GameMgr>.Instance.OnInitTitle();
                         break;

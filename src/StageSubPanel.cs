@@ -192,7 +192,7 @@ public class StageSubPanel : SubPanelBase {
 
             this.currentStageItem.StartFlash();
 
-        } else if (this.StageDecideBtn.state == StageButtonState.NotBuy) {
+        } else if (this.StageDecideBtn.state == StageButtonState.Locked) {
 
             DataBaseMgr.Instance.BuyStage(stageNum);
             this.DisplayLP();

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class AchieveUnlockData
+{
+    public int point;
+    public DSSLocalize.LocalizeKey nameKey;
+}

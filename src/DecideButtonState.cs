@@ -1,0 +1,7 @@
+public enum DecideButtonState
+{
+    LockedCanBuy,
+    LockedCannnotBuy,
+    Unlocked,
+    Decided
+}

@@ -1,0 +1,7 @@
+public enum DirectionState
+{
+    NONE,
+    FadeIn,
+    Fixed,
+    FadeOut
+}

@@ -1,0 +1,7 @@
+public enum EnemyCarType
+{
+    Left,
+    Right,
+    Center,
+    ChasePlayer
+}

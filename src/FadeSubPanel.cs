@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FadeSubPanel : SubPanelBase
+{
+    [SerializeField]
+    Image gauge;
+
+    public void SetGauge(float value)
+    {
+        gauge.fillAmount = value;
+    }
+}

@@ -1,0 +1,9 @@
+public enum GameState
+{
+    None,
+    Initialize,
+    Title,
+    InGame,
+    Result,
+    Retry
+}

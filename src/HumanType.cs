@@ -1,0 +1,5 @@
+public enum HumanType
+{
+    Stand,
+    Walk
+}

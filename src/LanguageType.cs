@@ -1,0 +1,7 @@
+public enum LanguageType
+{
+    Japanese,
+    English,
+    Chinese,
+    Vietnamese
+}

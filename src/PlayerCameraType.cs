@@ -1,0 +1,5 @@
+public enum PlayerCameraType
+{
+    Normal,
+    Oculus
+}

@@ -1,0 +1,6 @@
+public enum ResultDirectionType
+{
+    Gareki,
+    Achieve,
+    BestScore
+}

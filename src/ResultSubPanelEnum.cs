@@ -1,0 +1,7 @@
+public enum ResultSubPanelEnum
+{
+    Main,
+    Gatya,
+    ResultDirection,
+    Review
+}

@@ -1,0 +1,7 @@
+public enum StageButtonState
+{
+    Locked,
+    UnLocked,
+    Choice,
+    NotBuy
+}

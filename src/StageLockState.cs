@@ -1,0 +1,5 @@
+public enum StageLockState
+{
+    Lock,
+    Unlock
+}

@@ -1,0 +1,87 @@
+// Stand-in for UnityEngine's Component, Behaviour and MonoBehaviour: lifecycle flags and coroutines.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        [NonSerialized] internal GameObject go;
+
+        public GameObject gameObject { get { return go; } internal set { go = value; } }
+        public Transform transform { get { return go.transform; } }
+        public override string name { get { return go.name; } set { go.name = value; } }
+        public string tag { get { return go.tag; } set { go.tag = value; } }
+
+        public Component GetComponent(Type t) { return go.GetComponent(t); }
+        public T GetComponent<T>() { return go.GetComponent<T>(); }
+        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
+        public bool CompareTag(string t) { return go.tag == t; }
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
+
+        // Engine-side components: called once a frame after Update while active (and enabled).
+        protected internal virtual void OnEngineFrame() { }
+
+        // Engine-side components: called when the component is destroyed.
+        protected internal virtual void OnEngineDestroy() { }
+    }
+
+    public class Behaviour : Component
+    {
+        [NonSerialized] internal bool enabledSelf = true;
+
+        public bool enabled
+        {
+            get { return enabledSelf; }
+            set
+            {
+                if (enabledSelf == value) return;
+                enabledSelf = value;
+                if (this is MonoBehaviour mb && mb.awoken && go.activeInHierarchy) Engine.Invoke(mb, value ? "OnEnable" : "OnDisable", null);
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return enabledSelf && go.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        [NonSerialized] internal bool awoken;
+        [NonSerialized] internal bool started;
+        [NonSerialized] internal List<Coroutine> coroutines = new List<Coroutine>();
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var co = new Coroutine(this, routine);
+            if (!go.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because " + name + " is inactive");
+                co.done = true;
+                return co;
+            }
+            coroutines.Add(co);
+            Engine.coroutines.Add(co);
+            co.Step();
+            return co;
+        }
+
+        public void StopCoroutine(Coroutine co)
+        {
+            if (co == null) return;
+            co.done = true;
+            coroutines.Remove(co);
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine co in coroutines) co.done = true;
+            coroutines.Clear();
+        }
+
+        public static void print(object message) { Debug.Log(message); }
+    }
+}
