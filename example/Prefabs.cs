@@ -57,12 +57,12 @@ public static class Prefabs
         };
         BikeParams = new[]
         {
-            new PlayerParam { forwardPower = 10, maxSpeed = 15, tiltTorque = 1, bikeWeight = 1 },
-            new PlayerParam { forwardPower = 12, maxSpeed = 16, tiltTorque = 1.2f, bikeWeight = 0.8f },
-            new PlayerParam { forwardPower = 9, maxSpeed = 13, tiltTorque = 1.5f, bikeWeight = 1.2f },
-            new PlayerParam { forwardPower = 9, maxSpeed = 12, tiltTorque = 1.5f, bikeWeight = 1 },
-            new PlayerParam { forwardPower = 11, maxSpeed = 18, tiltTorque = 0.8f, bikeWeight = 1.2f },
-            new PlayerParam { forwardPower = 10, maxSpeed = 15, tiltTorque = 1, bikeWeight = 1.5f },
+            new PlayerParam { forwardPower = 10, maxSpeed = 15, tiltTorque = 2, bikeWeight = 1 },
+            new PlayerParam { forwardPower = 12, maxSpeed = 16, tiltTorque = 2.4f, bikeWeight = 0.8f },
+            new PlayerParam { forwardPower = 9, maxSpeed = 13, tiltTorque = 3, bikeWeight = 1.2f },
+            new PlayerParam { forwardPower = 9, maxSpeed = 12, tiltTorque = 3, bikeWeight = 1 },
+            new PlayerParam { forwardPower = 11, maxSpeed = 18, tiltTorque = 1.6f, bikeWeight = 1.2f },
+            new PlayerParam { forwardPower = 10, maxSpeed = 15, tiltTorque = 2, bikeWeight = 1.5f },
         };
         Riders = new[]
         {
@@ -84,8 +84,8 @@ public static class Prefabs
         // a crash into a static collider (12500 per metre the bike is pushed back in a step) mostly breaks them.
         RiderParams = new[]
         {
-            new HumanParam { sidePower = 5, stabilizerTorque = 4, handGripForce = 1100, handGripTorque = 1100, playerWeight = 1 },
-            new HumanParam { sidePower = 6, stabilizerTorque = 3, handGripForce = 1000, handGripTorque = 1000, playerWeight = 1 },
+            new HumanParam { sidePower = 5, stabilizerTorque = 28, handGripForce = 1100, handGripTorque = 1100, playerWeight = 1 },
+            new HumanParam { sidePower = 6, stabilizerTorque = 24, handGripForce = 1000, handGripTorque = 1000, playerWeight = 1 },
         };
         Human = Engine.Prefab("Human", CreateHuman).GetComponent<Human>();
         EnemyCar = Engine.Prefab("EnemyCar", CreateCar).GetComponent<EnemyCar>();
@@ -183,7 +183,7 @@ public static class Prefabs
         return Engine.Prefab(name, r =>
         {
             var h = (PlayerHuman)r.AddComponent(type);
-            Rigidbody hips = RiderPart("Hips", r.transform, new Vector3(0, 1.05f, 0.35f), 10, new Vector3(0.35f, 0.3f, 0.25f));
+            Rigidbody hips = RiderPart("Hips", r.transform, new Vector3(0, 0.85f, 0.35f), 10, new Vector3(0.35f, 0.3f, 0.25f));
             Rigidbody chest = RiderPart("Chest", r.transform, new Vector3(0, 1.5f, 0.55f), 8, new Vector3(0.35f, 0.5f, 0.25f));
             Rigidbody left = RiderPart("LeftHand", r.transform, new Vector3(-0.25f, 1.2f, 1.05f), 5, Vector3.one * 0.15f);
             Rigidbody right = RiderPart("RightHand", r.transform, new Vector3(0.25f, 1.2f, 1.05f), 5, Vector3.one * 0.15f);

@@ -17,6 +17,12 @@ public class LocalizeItem : MonoBehaviour
         OnChangeLanguage();
     }
 
+    void OnEnable()
+    {
+        // LocalizeMgr tells only the active items of a change, so a reopened panel catches up here.
+        OnChangeLanguage();
+    }
+
     public void OnChangeLanguage()
     {
         text.text = SingletonMonoBehaviour<LocalizeMgr>.Instance.GetWord(key);
