@@ -223,7 +223,7 @@ public static class Prefabs
 
     static void CreateCar(GameObject r)
     {
-        Rigidbody body = Body(r, 1000, 0.1f);
+        Rigidbody body = Body(r, 1000, 1);
         body.angularDrag = 2;
         body.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
         r.AddComponent<CarController>();

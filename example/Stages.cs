@@ -1,5 +1,5 @@
 // The stage scenes (build index = stage + 1), as the scene files hold them: a straight riding line from PlayerStart
-// (0, 0, 0) along +z with pickups and a dash pad on it, the other props beside it, and a wall across it at 120 m.
+// (0, 0, 0) along +z with pickups and a dash pad on it, the other props beside it, in a walled yard (a wall across the line at 120 m).
 using System;
 using System.Collections.Generic;
 using DSSLocalize;
@@ -24,7 +24,11 @@ public static class Stages
         GameObject ground = P.Part("Ground", root, new Vector3(0, 0, 100));
         ground.tag = "StageObject_Soil";
         P.Box(ground, new Vector3(600, 2, 600), new Vector3(0, -1, 0));
-        P.Box(P.Part("Wall", root, new Vector3(0, 5, WallDistance + 1)), new Vector3(80, 20, 2));
+        // Walls round the yard, the one across the line at 120 m; a ride that steers away ends at another one.
+        P.Box(P.Part("Wall", root, new Vector3(0, 5, WallDistance + 1)), new Vector3(92, 20, 2));
+        P.Box(P.Part("BackWall", root, new Vector3(0, 5, -31)), new Vector3(92, 20, 2));
+        P.Box(P.Part("LeftWall", root, new Vector3(-45, 5, 45)), new Vector3(2, 20, 154));
+        P.Box(P.Part("RightWall", root, new Vector3(45, 5, 45)), new Vector3(2, 20, 154));
         P.Part("PlayerStart", root, Vector3.zero);
 
         GarekiInformation info = P.Part("GarekiInformation", root, Vector3.zero, typeof(GarekiInformation)).GetComponent<GarekiInformation>();
@@ -59,7 +63,7 @@ public static class Stages
         P.Box(ramp, new Vector3(3, 0.5f, 3), default(Vector3), true);
 
         BombBarrel barrel = Prop<BombBarrel>("BombBarrel", new Vector3(-5 * s, 0.6f, 40), new Vector3(0.6f, 1.2f, 0.6f), false);
-        P.Body(barrel.gameObject, 30, 0.5f);
+        P.Body(barrel.gameObject, 30, 4);
         B.Set(barrel, "explosionPrefab", P.Explosion);
         B.Set(barrel, "fireEffect", P.Particles(barrel.transform, "Fire", true, new Vector3(0, 0.7f, 0)).gameObject);
         B.Set(Prop<GasTank>("GasTank", new Vector3(5 * s, 0.75f, 65), new Vector3(0.8f, 1.5f, 0.8f), false), "explosionPrefab", P.Explosion);
@@ -91,9 +95,9 @@ public static class Stages
         P.Box(panel, new Vector3(2, 3, 0.2f));
         B.Set(door, "doorOBj", P.Body(panel, 100, 0, true));
 
-        Dog dog = Prop<Dog>("Dog", new Vector3(-10 * s, 0.35f, 60), new Vector3(0.4f, 0.6f, 0.9f), false);
+        Dog dog = Prop<Dog>("Dog", new Vector3(-12 * s, 0.35f, 95), new Vector3(0.4f, 0.6f, 0.9f), false);
         dog.transform.eulerAngles = new Vector3(0, 180, 0);
-        P.Body(dog.gameObject, 20, 0.5f).constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
+        P.Body(dog.gameObject, 20, 3).constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
         B.Set(dog, "anim", dog.gameObject.AddComponent<Animator>());
 
         Heli(Prop<Heli>("Heli", new Vector3(-30 * s, 20, 70), Vector3.zero, false));
@@ -116,12 +120,13 @@ public static class Stages
         Opening(s);
     }
 
+    // Props have a high drag: the stand-in physics has no ground friction to hold them against the helicopters' wind.
     static void Dynamic(GameObject parent, string tag, Vector3 pos, Vector3 size, float mass)
     {
         GameObject g = P.Part(tag.Substring(12), parent.transform, pos);
         g.tag = tag;
         P.Box(g, size);
-        P.Body(g, mass, 0.5f);
+        P.Body(g, mass, 4);
     }
 
     // A prop with its collider (none when size is zero).
