@@ -23,7 +23,7 @@ public static class Stages
         root = B.Go("Stage" + stage).transform;
         GameObject ground = P.Part("Ground", root, new Vector3(0, 0, 100));
         ground.tag = "StageObject_Soil";
-        P.Box(ground, new Vector3(600, 2, 600), new Vector3(0, -1, 0));
+        P.Box(ground, new Vector3(2400, 2, 2400), new Vector3(0, -1, 0));
         // Walls round the yard, the one across the line at 120 m; a ride that steers away ends at another one.
         P.Box(P.Part("Wall", root, new Vector3(0, 5, WallDistance + 1)), new Vector3(92, 20, 2));
         P.Box(P.Part("BackWall", root, new Vector3(0, 5, -31)), new Vector3(92, 20, 2));

@@ -94,6 +94,8 @@ public class PlayerMgr : ManagerBase<PlayerMgr>
     protected override void EndInGame()
     {
         base.EndInGame();
+        // A retry may end the ride during its opening.
+        StopAllCoroutines();
         player.OnEndInGame();
     }
 

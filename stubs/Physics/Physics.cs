@@ -105,7 +105,7 @@ namespace UnityEngine
                 j.held = true;
             }
 
-            // Integrate every awake dynamic body (rotations frozen about the body's own axes); new world poses are set
+            // Integrate every awake dynamic body (a frozen rotation keeps its Euler angle); new world poses are set
             // parents first so children are not dragged.
             var moves = new List<(Rigidbody b, Vector3 p, Quaternion r)>();
             foreach (Rigidbody b in Engine.Active<Rigidbody>())
@@ -116,14 +116,14 @@ namespace UnityEngine
                     v *= Mathf.Clamp01(1f - b.drag * dt);
                     w *= Mathf.Clamp01(1f - b.angularDrag * dt);
                     if (w.magnitude > MaxAngularVelocity) w = w.normalized * MaxAngularVelocity;
-                    Quaternion rot = b.transform.rotation;
-                    Vector3 lw = Quaternion.Inverse(rot) * w;
-                    if ((b.constraints & RigidbodyConstraints.FreezeRotationX) != 0) lw.x = 0;
-                    if ((b.constraints & RigidbodyConstraints.FreezeRotationZ) != 0) lw.z = 0;
+                    Quaternion rot = b.transform.rotation, to = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * rot;
+                    Vector3 lw = Quaternion.Inverse(rot) * w, e0 = rot.eulerAngles, e = to.eulerAngles;
+                    if ((b.constraints & RigidbodyConstraints.FreezeRotationX) != 0) { lw.x = 0; e.x = e0.x; }
+                    if ((b.constraints & RigidbodyConstraints.FreezeRotationZ) != 0) { lw.z = 0; e.z = e0.z; }
                     w = rot * lw;
                     b.v = v;
                     b.w = w;
-                    moves.Add((b, b.transform.position + v * dt, Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * rot));
+                    moves.Add((b, b.transform.position + v * dt, b.constraints == 0 ? to : Quaternion.Euler(e)));
                 }
                 b.accel = b.dv = b.angAccel = b.dw = Vector3.zero;
             }
