@@ -62,7 +62,14 @@ public static class Host
                 Engine.Frame();
                 break;
             case "click":
-                Click(w[1]);
+                Button b = Find<Button>(w[1]);
+                if (b == null) Engine.Log("no button " + w[1]);
+                else if (!b.interactable) Engine.Log("button " + w[1] + " is off");
+                else
+                {
+                    b.onClick.Invoke();
+                    Engine.Frame();
+                }
                 break;
             case "hold":
                 HoldControl h = Find<HoldControl>(w[1]);
@@ -107,18 +114,6 @@ public static class Host
         return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name);
     }
 
-    public static void Click(string name)
-    {
-        Button b = Find<Button>(name);
-        if (b == null) Engine.Log("no button " + name);
-        else if (!b.interactable) Engine.Log("button " + name + " is off");
-        else
-        {
-            b.onClick.Invoke();
-            Engine.Frame();
-        }
-    }
-
     // What a player sees: the active panels with their texts, numbers, gauges and buttons.
     public static string Screen()
     {
@@ -144,7 +139,11 @@ public static class Host
         NumericToImageUGUI num = g.GetComponent<NumericToImageUGUI>();
         if (num != null) return g.name + ": " + Digits(num);
         Button b = g.GetComponent<Button>();
-        if (b != null) return "(" + g.name + ")" + (b.interactable ? "" : " off") + Label(g);
+        if (b != null)
+        {
+            Text label = g.GetComponentInChildren<Text>();
+            return "(" + g.name + ")" + (b.interactable ? "" : " off") + (label == null ? "" : " \"" + label.text + "\"");
+        }
         if (g.GetComponent<HoldControl>() != null) return "(" + g.name + ") hold";
         InputField f = g.GetComponent<InputField>();
         if (f != null) return "<" + g.name + "> \"" + f.text + "\"";
@@ -153,12 +152,6 @@ public static class Host
         Image img = g.GetComponent<Image>();
         if (img != null && img.fillAmount < 1f || g.name.Contains("Gauge")) return g.name + ": " + (img == null ? 0 : img.fillAmount).ToString("0.00", CultureInfo.InvariantCulture);
         return null;
-    }
-
-    static string Label(GameObject g)
-    {
-        Text t = g.GetComponentInChildren<Text>();
-        return t == null ? "" : " \"" + t.text + "\"";
     }
 
     // Reads a number drawn with one sprite per digit.

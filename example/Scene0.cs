@@ -66,7 +66,7 @@ public static partial class Scene0
     // The localisation table as Unity's importer makes it from the data file: a header line, then KEY and the four languages.
     static Entity_Sheet1 LanguageSheet()
     {
-        var sheet = new Entity_Sheet1.Sheet { name = "Sheet1" };
+        var sheet = new Entity_Sheet1.Sheet();
         string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Localize.tsv"));
         for (int i = 1; i < lines.Length; i++)
         {

@@ -34,11 +34,11 @@ public static partial class Scene0
         return B.Ui(name, parent, typeof(T)).GetComponent<T>();
     }
 
-    static GameObject Panel<T>(Transform canvas, out T panel) where T : Component
+    static T Panel<T>(Transform canvas) where T : Component
     {
-        panel = Add<T>(canvas, typeof(T).Name);
+        T panel = Add<T>(canvas, typeof(T).Name);
         panel.gameObject.SetActive(false);
-        return panel.gameObject;
+        return panel;
     }
 
     static Text Word(Transform parent, string name, LocalizeKey key)
@@ -96,12 +96,13 @@ public static partial class Scene0
         return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.3f, 1f), new Keyframe(1f, 0f));
     }
 
-    static PickerScrollRect MakePicker(Transform parent, string name, out PickerLayoutGroup content, Action<GameObject> onSelect)
+    // A picker on the panel, set as its <field>ScrollRect, with its content as <field>LayoutGroup.
+    static void MakePicker(Component panel, string name, string field, Action<GameObject> onSelect)
     {
-        PickerScrollRect picker = Add<PickerScrollRect>(parent, name);
-        content = Add<PickerLayoutGroup>(picker.transform, name.Replace("Picker", "Content"));
+        PickerScrollRect picker = Add<PickerScrollRect>(panel.transform, name);
         picker.onSelectItem = onSelect;
-        return picker;
+        B.Set(panel, field + "ScrollRect", picker);
+        B.Set(panel, field + "LayoutGroup", Add<PickerLayoutGroup>(picker.transform, name.Replace("Picker", "Content")));
     }
 
     static UnityAction Open(TitlePanel title, Sub id)
@@ -116,7 +117,7 @@ public static partial class Scene0
 
     static void TitleUi(Transform canvas)
     {
-        Panel(canvas, out TitlePanel title);
+        TitlePanel title = Panel<TitlePanel>(canvas);
         Transform t = title.transform;
         var subs = new SubPanelBase[9];
 
@@ -210,11 +211,9 @@ public static partial class Scene0
         DriverSubPanel driver = Add<DriverSubPanel>(t, "DriverSubPanel");
         Transform d = driver.transform;
         Word(d, "DriverTitle", LocalizeKey.TITLE_DRIVER);
-        B.Set(driver, "PlayerScrollRect", MakePicker(d, "BikePicker", out PickerLayoutGroup bikes, driver.OnSelectPlayerItem));
-        B.Set(driver, "PlayerLayoutGroup", bikes);
+        MakePicker(driver, "BikePicker", "Player", driver.OnSelectPlayerItem);
         B.Set(driver, "PlayerDecideBtn", DecideButton(d, "BikeDecideButton", driver.OnPressDecidePlayer));
-        B.Set(driver, "HumanScrollRect", MakePicker(d, "DriverPicker", out PickerLayoutGroup riders, driver.OnSelectHumanItem));
-        B.Set(driver, "HumanLayoutGroup", riders);
+        MakePicker(driver, "DriverPicker", "Human", driver.OnSelectHumanItem);
         B.Set(driver, "HumanDecideBtn", DecideButton(d, "DriverDecideButton", driver.OnPressDecideHuman));
         Btn(d, "DriverCloseButton", Close(title, Sub.Driver), "Close");
 
@@ -242,7 +241,7 @@ public static partial class Scene0
         Button b = Btn(parent, name, onClick, LocalizeKey.DRIVER_DECIDE);
         PlayerDecideButton decide = b.gameObject.AddComponent<PlayerDecideButton>();
         B.Set(decide, "buttonText", B.Text(b.transform, "PriceText"));
-        B.Set(decide, "lockedCannotBuy", B.Text(B.Image(b.transform, "LockedCannotBuy").transform, "LockedText", "Locked").transform.parent.gameObject);
+        B.Set(decide, "lockedCannotBuy", StateImage(b.transform, "LockedCannotBuy", "Locked").gameObject);
         B.Set(decide, "SelectableImage", StateImage(b.transform, "Selectable", "Can ride"));
         B.Set(decide, "DecidedImage", StateImage(b.transform, "Decided", "Riding"));
         return decide;
@@ -261,8 +260,7 @@ public static partial class Scene0
         StageSubPanel stage = Add<StageSubPanel>(t, "StageSubPanel");
         Transform s = stage.transform;
         Word(s, "StageTitle", LocalizeKey.TITLE_STAGE);
-        B.Set(stage, "StageScrollRect", MakePicker(s, "StagePicker", out PickerLayoutGroup content, stage.OnSelectStageItem));
-        B.Set(stage, "StageLayoutGroup", content);
+        MakePicker(stage, "StagePicker", "Stage", stage.OnSelectStageItem);
         GameObject item = UiPrefab("StageItem", new[] { typeof(Image), typeof(PickerItem), typeof(StageItem) }, go =>
         {
             StageItem si = go.GetComponent<StageItem>();
@@ -289,7 +287,7 @@ public static partial class Scene0
 
     static void GameUi(Transform canvas)
     {
-        Panel(canvas, out GamePanel game);
+        GamePanel game = Panel<GamePanel>(canvas);
         Transform t = game.transform;
         B.Set(game, "distanceImageNum", Number(t, "GameDistance", 7));
         B.Set(game, "bestScoreText", Number(t, "GameBestScore", 7));
@@ -330,7 +328,7 @@ public static partial class Scene0
 
     static void ResultUi(Transform canvas)
     {
-        Panel(canvas, out ResultPanel result);
+        ResultPanel result = Panel<ResultPanel>(canvas);
         Transform t = result.transform;
         B.Set(result, "distanceImageNum", Number(t, "ResultDistance", 7));
         B.Set(result, "bestDistanceText", Number(t, "ResultBestDistance", 7));

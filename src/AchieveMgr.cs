@@ -6,14 +6,12 @@ public class AchieveMgr : ManagerBase<AchieveMgr>
 {
     private class Achieve
     {
-        public AchieveType type;
         public float threshold;
         public int point;
         public LocalizeKey nameKey;
 
-        public Achieve(AchieveType type, float threshold, int point, LocalizeKey nameKey)
+        public Achieve(float threshold, int point, LocalizeKey nameKey)
         {
-            this.type = type;
             this.threshold = threshold;
             this.point = point;
             this.nameKey = nameKey;
@@ -23,21 +21,21 @@ public class AchieveMgr : ManagerBase<AchieveMgr>
     // One row per AchieveType, in the enum's order, so a type's row is table[(int)type].
     private static readonly Achieve[] table =
     {
-        new Achieve(AchieveType.DRIVE_DISTANCE_MAX, 100, 5, LocalizeKey.ACHIEVE_DRIVE_DISTANCE_MAX),
-        new Achieve(AchieveType.DRIVE_DISTANCE_SUM, 5000, 10, LocalizeKey.ACHIEVE_DRIVE_DISTANCE_SUM),
-        new Achieve(AchieveType.DRIFT_CNT, 10, 3, LocalizeKey.ACHIEVE_DRIFT_CNT),
-        new Achieve(AchieveType.JUMP_DOUBLE, 1, 5, LocalizeKey.ACHIEVE_JUMP_DOUBLE),
-        new Achieve(AchieveType.JUMP_BACK, 1, 5, LocalizeKey.ACHIEVE_JUMP_BACK),
-        new Achieve(AchieveType.JUMP_DISTANCE, 20, 5, LocalizeKey.ACHIEVE_JUMP_DISTANCE),
-        new Achieve(AchieveType.JUMP_CNT, 10, 3, LocalizeKey.ACHIEVE_JUMP_CNT),
-        new Achieve(AchieveType.GET_ON_TRACK, 1, 5, LocalizeKey.ACHIEVE_GET_ON_TRACK),
-        new Achieve(AchieveType.RUN_OVER_TRACK, 1, 5, LocalizeKey.ACHIEVE_RUN_OVER_TRACK),
-        new Achieve(AchieveType.BREAK_HYDRANT, 1, 3, LocalizeKey.ACHIEVE_BREAK_HYDRANT),
-        new Achieve(AchieveType.BREAK_STREETLAMP, 1, 3, LocalizeKey.ACHIEVE_BREAK_STREETLAMP),
-        new Achieve(AchieveType.BREAKED_STREETLAMP, 1, 5, LocalizeKey.ACHIEVE_BREAKED_STREETLAMP),
-        new Achieve(AchieveType.FIND_QUERY, 1, 30, LocalizeKey.ACHIEVE_FIND_QUERY_30),
-        new Achieve(AchieveType.PUNCHED_BARREL_DISTANCE, 5, 5, LocalizeKey.ACHIEVE_PUNCHED_BARREL_DISTANCE),
-        new Achieve(AchieveType.PUNCHED_GUSTANK_DISTANCE, 5, 5, LocalizeKey.ACHIEVE_PUNCHED_GUSTANK_DISTANCE),
+        new Achieve(100, 5, LocalizeKey.ACHIEVE_DRIVE_DISTANCE_MAX),
+        new Achieve(5000, 10, LocalizeKey.ACHIEVE_DRIVE_DISTANCE_SUM),
+        new Achieve(10, 3, LocalizeKey.ACHIEVE_DRIFT_CNT),
+        new Achieve(1, 5, LocalizeKey.ACHIEVE_JUMP_DOUBLE),
+        new Achieve(1, 5, LocalizeKey.ACHIEVE_JUMP_BACK),
+        new Achieve(20, 5, LocalizeKey.ACHIEVE_JUMP_DISTANCE),
+        new Achieve(10, 3, LocalizeKey.ACHIEVE_JUMP_CNT),
+        new Achieve(1, 5, LocalizeKey.ACHIEVE_GET_ON_TRACK),
+        new Achieve(1, 5, LocalizeKey.ACHIEVE_RUN_OVER_TRACK),
+        new Achieve(1, 3, LocalizeKey.ACHIEVE_BREAK_HYDRANT),
+        new Achieve(1, 3, LocalizeKey.ACHIEVE_BREAK_STREETLAMP),
+        new Achieve(1, 5, LocalizeKey.ACHIEVE_BREAKED_STREETLAMP),
+        new Achieve(1, 30, LocalizeKey.ACHIEVE_FIND_QUERY_30),
+        new Achieve(5, 5, LocalizeKey.ACHIEVE_PUNCHED_BARREL_DISTANCE),
+        new Achieve(5, 5, LocalizeKey.ACHIEVE_PUNCHED_GUSTANK_DISTANCE),
     };
 
     private readonly float[] counts = new float[table.Length];
@@ -61,7 +59,7 @@ public class AchieveMgr : ManagerBase<AchieveMgr>
     {
         for (int i = 0; i < table.Length; i++)
         {
-            counts[i] = SingletonMonoBehaviour<SaveMgr>.Instance.LoadAchieveData(table[i].type.ToString());
+            counts[i] = SingletonMonoBehaviour<SaveMgr>.Instance.LoadAchieveData(((AchieveType)i).ToString());
         }
     }
 

@@ -8,7 +8,6 @@ public class Entity_Sheet1 : ScriptableObject
     [System.SerializableAttribute]
     public class Sheet
     {
-        public string name = string.Empty;
         public List<Param> list = new List<Param>();
     }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Hands each game state change to every manager in the scene.
@@ -22,16 +23,8 @@ public class GameEventSender : SingletonMonoBehaviour<GameEventSender>
         }
     }
 
-    List<IGameStateListener> findListeners()
+    IEnumerable<IGameStateListener> findListeners()
     {
-        List<IGameStateListener> listeners = new List<IGameStateListener>();
-        foreach (MonoBehaviour behaviour in FindObjectsOfType<MonoBehaviour>())
-        {
-            if (behaviour is IGameStateListener)
-            {
-                listeners.Add((IGameStateListener)behaviour);
-            }
-        }
-        return listeners;
+        return FindObjectsOfType<MonoBehaviour>().OfType<IGameStateListener>();
     }
 }

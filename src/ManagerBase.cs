@@ -11,7 +11,6 @@ public class ManagerBase<T> : SingletonMonoBehaviour<T>, IGameStateListener wher
     }
 
     protected virtual void InitInitialize() { }
-    protected virtual void EndInitialize() { }
     protected virtual void InitTitle() { }
     protected virtual void EndTitle() { }
     protected virtual void InitInGame() { }
@@ -19,7 +18,6 @@ public class ManagerBase<T> : SingletonMonoBehaviour<T>, IGameStateListener wher
     protected virtual void InitResult() { }
     protected virtual void EndResult() { }
     protected virtual void InitRetry() { }
-    protected virtual void EndRetry() { }
 
     void IGameStateListener.OnGameStateInit(GameState state)
     {
@@ -37,11 +35,9 @@ public class ManagerBase<T> : SingletonMonoBehaviour<T>, IGameStateListener wher
     {
         switch (state)
         {
-            case GameState.Initialize: EndInitialize(); break;
             case GameState.Title: EndTitle(); break;
             case GameState.InGame: EndInGame(); break;
             case GameState.Result: EndResult(); break;
-            case GameState.Retry: EndRetry(); break;
         }
     }
 }

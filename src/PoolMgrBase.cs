@@ -15,7 +15,6 @@ public class PoolMgrBase<TObj, TMgr> : ManagerBase<TMgr> where TObj : Component 
 
     public void CreatePool()
     {
-        pool.RemoveAll(obj => obj == null);
         while (pool.Count < poolSize)
         {
             pool.Add(create());
@@ -33,7 +32,7 @@ public class PoolMgrBase<TObj, TMgr> : ManagerBase<TMgr> where TObj : Component 
 
     protected T Set<T>(Vector3 pos, Quaternion rot) where T : TObj
     {
-        TObj obj = pool.Find(o => o != null && !o.gameObject.activeSelf);
+        TObj obj = pool.Find(o => !o.gameObject.activeSelf);
         if (obj == null)
         {
             obj = create();

@@ -5,7 +5,7 @@ using Xunit;
 
 public class PropTests
 {
-    static int Count(AchieveType type) { return SaveMgr.Instance.LoadAchieveData(type.ToString()); }
+    internal static int Count(AchieveType type) { return SaveMgr.Instance.LoadAchieveData(type.ToString()); }
 
     // Moves the riding bike and its rider to (x, 0, z), heading on along +z at 10 m/s.
     internal static void Put(float x, float z)

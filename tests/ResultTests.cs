@@ -163,11 +163,7 @@ public class ResultTests
     {
         using (var w = new World())
         {
-            string folder = Path.Combine(w.DataPath, "www");
-            Directory.CreateDirectory(Path.Combine(folder, "check"));
-            File.WriteAllText(Path.Combine(folder, "check", "MovieGiftSetting"), "0");
-            Host.Boot(w.DataPath, folder);
-            w.Do("wait 2.5");
+            w.Serve("MovieGiftSetting", "0", 2.5f);
             Ride(w);
             Assert.Null(Host.Find<Button>("MovieGiftButton"));
         }

@@ -9,8 +9,6 @@ public class RideTests
 {
     static Player Bike { get { return PlayerMgr.Instance.GetPlayer(); } }
 
-    static int Count(AchieveType type) { return SaveMgr.Instance.LoadAchieveData(type.ToString()); }
-
     [Fact]
     public void StartARideWithReturnPlaysTheOpeningThenRidesWithTheHudAndARecording()
     {
@@ -50,7 +48,7 @@ public class RideTests
         {
             w.Do("click TapToStart", "wait 7.3");
             Assert.True(Bike.GetRigidbody().velocity.z > 30);
-            Transform needle = (Transform)((GameObject)Build.Get(GUIManagerEx.Instance.GetPanel<GamePanel>(), "SpeedNeedle")).transform;
+            Transform needle = ((GameObject)Build.Get(GUIManagerEx.Instance.GetPanel<GamePanel>(), "SpeedNeedle")).transform;
             Assert.NotEqual(0f, needle.localEulerAngles.z);
             w.Do("hold LeftControl 0.3");
             Assert.InRange(Bike.transform.eulerAngles.y, 300f, 356f);
@@ -60,7 +58,7 @@ public class RideTests
             Assert.InRange(Bike.transform.eulerAngles.z, 300f, 356f);
             string distance = Host.Digits(Host.Find<NumericToImageUGUI>("GameDistance"));
             w.Do("hold DriftControl 0.2");
-            Assert.Equal(1, Count(AchieveType.DRIFT_CNT));
+            Assert.Equal(1, PropTests.Count(AchieveType.DRIFT_CNT));
             Assert.True(int.Parse(Host.Digits(Host.Find<NumericToImageUGUI>("GameDistance"))) > int.Parse(distance) + 3000);
             w.Do("wait 8");
             Assert.Equal(GameState.Result, GameMgr.Instance.state);
@@ -77,7 +75,7 @@ public class RideTests
             w.Do("wait 1");
             Assert.True(Bike.transform.position.y > 2);
             w.Do("wait 2");
-            Assert.Equal(1, Count(AchieveType.JUMP_CNT));
+            Assert.Equal(1, PropTests.Count(AchieveType.JUMP_CNT));
         }
     }
 
@@ -213,13 +211,13 @@ public class RideTests
             w.Do("click TapToStart", "wait 16");
             Assert.Equal(GameState.Result, GameMgr.Instance.state);
             Assert.Contains(AchieveMgr.Instance.GetCurrentUnlockAchieve(), a => a.nameKey == LocalizeKey.ACHIEVE_DRIVE_DISTANCE_MAX);
-            int sum = Count(AchieveType.DRIVE_DISTANCE_SUM);
+            int sum = PropTests.Count(AchieveType.DRIVE_DISTANCE_SUM);
             Assert.InRange(sum, 110, 130);
             w.Do("click RetryButton", "wait 16");
             Assert.Equal(GameState.Result, GameMgr.Instance.state);
             Assert.DoesNotContain(AchieveMgr.Instance.GetCurrentUnlockAchieve(), a => a.nameKey == LocalizeKey.ACHIEVE_DRIVE_DISTANCE_MAX);
-            Assert.InRange(Count(AchieveType.DRIVE_DISTANCE_MAX), 110, 130);
-            Assert.True(Count(AchieveType.DRIVE_DISTANCE_SUM) > sum + 100);
+            Assert.InRange(PropTests.Count(AchieveType.DRIVE_DISTANCE_MAX), 110, 130);
+            Assert.True(PropTests.Count(AchieveType.DRIVE_DISTANCE_SUM) > sum + 100);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 using Sub = TitlePanel.SubPanelEmum;
@@ -8,14 +7,6 @@ public class TitleTests
     static bool IsOpen(Sub sub)
     {
         return GUIManagerEx.Instance.GetPanel<TitlePanel>().GetSubPanel(sub).IsOpen;
-    }
-
-    static string ServerWithVersion(World w, string version)
-    {
-        string folder = Path.Combine(w.DataPath, "www");
-        Directory.CreateDirectory(Path.Combine(folder, "check"));
-        File.WriteAllText(Path.Combine(folder, "check", "AndroidVersion"), version);
-        return folder;
     }
 
     [Fact]
@@ -39,16 +30,15 @@ public class TitleTests
     {
         using (var w = new World())
         {
-            Host.Boot(w.DataPath, ServerWithVersion(w, "2"));
-            w.Do("wait 1.5");
+            w.Serve("AndroidVersion", "2", 1.5f);
             Assert.True(IsOpen(Sub.VersionUp));
             w.Do("click VersionUpYesButton");
             Assert.True(w.Logged("OpenURL market://"));
             Assert.False(IsOpen(Sub.VersionUp));
             Assert.True(IsOpen(Sub.Main));
 
-            Host.Boot(w.DataPath, w.DataPath + "/www");
-            w.Do("wait 1.5", "click VersionUpNoButton");
+            w.Boot(1.5f);
+            w.Do("click VersionUpNoButton");
             Assert.False(IsOpen(Sub.VersionUp));
             Assert.True(IsOpen(Sub.Main));
         }
@@ -59,8 +49,7 @@ public class TitleTests
     {
         using (var w = new World())
         {
-            Host.Boot(w.DataPath, ServerWithVersion(w, "1"));
-            w.Do("wait 1.5");
+            w.Serve("AndroidVersion", "1", 1.5f);
             Assert.False(IsOpen(Sub.VersionUp));
             w.Do("click CreditButton");
             Assert.True(IsOpen(Sub.Credit));

@@ -28,6 +28,15 @@ public sealed class World : IDisposable
         Engine.Run(seconds);
     }
 
+    // Serves a folder holding only check/<file> with that text from now on, and boots on it.
+    public void Serve(string file, string text, float seconds)
+    {
+        serverFolder = Path.Combine(DataPath, "www");
+        Directory.CreateDirectory(Path.Combine(serverFolder, "check"));
+        File.WriteAllText(Path.Combine(serverFolder, "check", file), text);
+        Boot(seconds);
+    }
+
     public void Do(params string[] commands)
     {
         foreach (string c in commands) Host.Execute(c);

@@ -7,16 +7,12 @@ namespace UnityEngine.Audio
     {
         public Dictionary<string, float> exposedParameters = new Dictionary<string, float>();
 
-        public bool SetFloat(string name, float value)
+        public void SetFloat(string name, float value)
         {
-            if (!exposedParameters.ContainsKey(name))
+            if (exposedParameters.ContainsKey(name))
             {
-                return false;
+                exposedParameters[name] = value;
             }
-            exposedParameters[name] = value;
-            return true;
         }
-
-        public bool GetFloat(string name, out float value) => exposedParameters.TryGetValue(name, out value);
     }
 }

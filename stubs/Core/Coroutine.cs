@@ -1,7 +1,5 @@
-// Stand-in for Unity's coroutine yields: null, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate,
-// nested coroutines, custom instructions and AsyncOperation.
+// Stand-in for Unity's coroutine yields (null, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate) and AsyncOperation.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -17,14 +15,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal int sceneIndex;
@@ -36,7 +26,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         MonoBehaviour owner;
-        Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        IEnumerator routine;
         internal object wait;
         internal float resumeAt;
         internal int waitFrame;
@@ -45,54 +35,28 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
 
         internal bool Ready()
         {
-            if (wait == null) return true;
-            if (wait is WaitForSeconds) return Time.time >= resumeAt;
-            if (wait is Coroutine c) return c.done;
-            if (wait is AsyncOperation a) return a.isDone;
-            return false;
+            return wait == null || (wait is WaitForSeconds && Time.time >= resumeAt);
         }
 
         internal void Step()
         {
-            while (!done && stack.Count > 0)
+            bool moved = false;
+            try { moved = !done && routine.MoveNext(); }
+            catch (System.Exception ex) { Debug.LogException(ex); }
+            if (!moved)
             {
-                IEnumerator top = stack.Peek();
-                bool moved;
-                try { moved = top.MoveNext(); }
-                catch (System.Exception ex)
-                {
-                    Debug.LogException(ex);
-                    moved = false;
-                    stack.Clear();
-                }
-                if (!moved)
-                {
-                    if (stack.Count > 0) stack.Pop();
-                    continue;
-                }
-                object cur = top.Current;
-                if (cur is IEnumerator nested && !(cur is CustomYieldInstruction))
-                {
-                    stack.Push(nested);
-                    continue;
-                }
-                if (cur is CustomYieldInstruction custom)
-                {
-                    stack.Push(custom);
-                    cur = null;
-                }
-                wait = cur;
-                waitFrame = Time.frameCount;
-                if (cur is WaitForSeconds w) resumeAt = Time.time + w.seconds;
+                done = true;
+                owner.coroutines.Remove(this);
                 return;
             }
-            done = true;
-            owner.coroutines.Remove(this);
+            wait = routine.Current;
+            waitFrame = Time.frameCount;
+            if (wait is WaitForSeconds w) resumeAt = Time.time + w.seconds;
         }
     }
 }

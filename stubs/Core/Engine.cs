@@ -107,7 +107,7 @@ namespace UnityEngine
         static void Awaken(IEnumerable<GameObject> gos)
         {
             var list = gos.Where(g => Live(g) && g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>()
-                .Select((m, i) => new { m, i }).OrderBy(x => OrderOf(x.m)).ThenBy(x => x.i).Select(x => x.m).ToList();
+                .OrderBy(OrderOf).ToList();
             foreach (MonoBehaviour mb in list) Awaken(mb);
         }
 
@@ -191,12 +191,12 @@ namespace UnityEngine
         {
             return world.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>()
                 .Where(m => m.awoken && m.enabledSelf && !m.destroyed)
-                .Select((m, i) => new { m, i }).OrderBy(x => OrderOf(x.m)).ThenBy(x => x.i).Select(x => x.m).ToList();
+                .OrderBy(OrderOf).ToList();
         }
 
         internal static IEnumerable<T> Active<T>() where T : Component
         {
-            return world.Where(g => g.activeInHierarchy && !g.destroyed).SelectMany(g => g.components).OfType<T>().Where(c => !c.destroyed).ToList();
+            return world.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().Where(c => !c.destroyed).ToList();
         }
 
         static void Call(string message)
@@ -209,7 +209,7 @@ namespace UnityEngine
 
         static void RunStarts()
         {
-            foreach (MonoBehaviour mb in Running().Where(m => !m.started))
+            foreach (MonoBehaviour mb in Running())
             {
                 if (mb.started || !mb.isActiveAndEnabled) continue;
                 mb.started = true;

@@ -13,12 +13,9 @@ namespace UnityEngine
         internal List<Component> components = new List<Component>();
         internal bool isAsset;
         internal bool dontDestroy;
-        internal bool activeSelfField = true;
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] types)
         {
@@ -34,17 +31,17 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return this; } }
 
-        public bool activeSelf { get { return activeSelfField; } internal set { activeSelfField = value; } }
+        public bool activeSelf { get; internal set; } = true;
 
         public bool activeInHierarchy
         {
-            get { return activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
         {
-            if (activeSelfField == value) return;
-            Engine.ChangeActivation(this, () => activeSelfField = value);
+            if (activeSelf == value) return;
+            Engine.ChangeActivation(this, () => activeSelf = value);
         }
 
         internal void Attach(Component c)
@@ -100,8 +97,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public static GameObject Find(string name)
         {
             return Engine.world.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
@@ -111,8 +106,6 @@ namespace UnityEngine
         {
             return Engine.world.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
         }
-
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
@@ -132,7 +125,5 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
             }
         }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
     }
 }

@@ -39,8 +39,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0f) { Engine.ScheduleDestroy(obj, t); }
 
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj is Component c ? c.gameObject : obj as GameObject;
@@ -58,8 +56,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }
 
         static Object Clone(Object original, Vector3? pos, Quaternion? rot)
@@ -72,10 +68,8 @@ namespace UnityEngine
             {
                 if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
             }
-            copy.transform.SetParent(null, false);
             copy.transform.position = pos ?? src.transform.position;
             copy.transform.rotation = rot ?? src.transform.rotation;
-            copy.transform.localScale = src.transform.localScale;
             Engine.Adopt(copy);
             return map[original];
         }
@@ -124,6 +118,7 @@ namespace UnityEngine
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             if (from is Behaviour b) ((Behaviour)to).enabledSelf = b.enabledSelf;
+            if (from is RectTransform r) ((RectTransform)to).sizeDelta = r.sizeDelta;
             if (from is Transform) return;
             foreach (FieldInfo f in CopiedFields(from.GetType())) f.SetValue(to, CopyValue(f.GetValue(from), map));
         }
@@ -133,7 +128,7 @@ namespace UnityEngine
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out Object m) ? m : o;
             Type t = v.GetType();
-            if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType) return v;
+            if (t.IsValueType || v is string) return v;
             if (v is Delegate d)
             {
                 Delegate result = null;

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public enum SystemLanguage { Japanese, English, Chinese, Vietnamese, Unknown }
 
-    public enum KeyCode { None, Return, Space, Backspace, Escape, A, D, LeftArrow, RightArrow, UpArrow, DownArrow }
+    public enum KeyCode { Return, Space, Backspace, A, D, LeftArrow, RightArrow }
 
     public struct Touch
     {
@@ -20,7 +20,6 @@ namespace UnityEngine
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
         static float frameTime, frameDelta, fixedTime;
@@ -94,8 +93,6 @@ namespace UnityEngine
     public static class Input
     {
         static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), last = new HashSet<KeyCode>();
-        static HashSet<int> mouse = new HashSet<int>();
-        static Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition;
 
         internal static void Reset()
@@ -103,8 +100,6 @@ namespace UnityEngine
             held.Clear();
             down.Clear();
             last.Clear();
-            mouse.Clear();
-            axes.Clear();
         }
 
         internal static void BeginFrame()
@@ -119,28 +114,16 @@ namespace UnityEngine
             if (isDown) held.Add(key); else held.Remove(key);
         }
 
-        public static void SetMouseButton(int button, bool isDown)
-        {
-            if (isDown) mouse.Add(button); else mouse.Remove(button);
-        }
-
-        public static void SetAxis(string name, float value) { axes[name] = value; }
-
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetMouseButton(int button) { return mouse.Contains(button); }
+        public static bool GetMouseButton(int button) { return false; }
         public static bool GetButtonDown(string name) { return false; }
-
-        public static float GetAxisRaw(string name)
-        {
-            return axes.TryGetValue(name, out float v) ? v : 0f;
-        }
+        public static float GetAxisRaw(string name) { return 0f; }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Engine.Log("Warning: " + message); }
         public static void LogError(object message) { Engine.Log("Error: " + message); }
         public static void LogException(Exception ex) { Engine.Log("Exception: " + ex); }
         public static void DrawLine(Vector3 start, Vector3 end) { }

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW
     {
         private const float Delay = 0.5f;
         private static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false });
@@ -82,9 +82,7 @@ namespace UnityEngine
             }
         }
 
-        public override bool keepWaiting { get { return !isDone; } }
         public string error { get { return isDone ? failure : null; } }
-        public byte[] bytes { get { return isDone ? body : new byte[0]; } }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
+        public string text { get { return isDone ? System.Text.Encoding.UTF8.GetString(body) : ""; } }
     }
 }

@@ -31,7 +31,7 @@ namespace UnityEngine
 
         internal float worldRadius
         {
-            get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))); }
+            get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); }
         }
 
         public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.one * 2f * worldRadius); } }

@@ -13,7 +13,6 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        public Vector3 point, normal;
         public Collider thisCollider, otherCollider;
     }
 
@@ -76,13 +75,13 @@ namespace UnityEngine
 
         static int Depth(Transform t) { return t.parent == null ? 0 : 1 + Depth(t.parent); }
 
-        static Collision Hit(Collider me, Rigidbody mine, Collider other, Rigidbody theirs, Vector3 point, Vector3 normal)
+        static Collision Hit(Collider me, Rigidbody mine, Collider other, Rigidbody theirs)
         {
             return new Collision
             {
                 relativeVelocity = (mine != null ? mine.v : Vector3.zero) - (theirs != null ? theirs.v : Vector3.zero),
                 gameObject = theirs != null ? theirs.gameObject : other.gameObject,
-                contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = me, otherCollider = other } }
+                contacts = new[] { new ContactPoint { thisCollider = me, otherCollider = other } }
             };
         }
 
@@ -154,15 +153,8 @@ namespace UnityEngine
                     var pair = new Pair { a = a, b = b, ra = ra, rb = rb };
                     if (!trigger)
                     {
-                        Vector3 push = Push(lo[i], hi[i], lo[k], hi[k]), l = lo[i], h = hi[i];
-                        for (int d = 0; d < 3; d++)
-                        {
-                            l[d] = Mathf.Max(l[d], lo[k][d]);
-                            h[d] = Mathf.Min(h[d], hi[k][d]);
-                        }
-                        Vector3 mid = (l + h) * 0.5f;
-                        pair.ha = Hit(a, ra, b, rb, mid, push.normalized);
-                        pair.hb = Hit(b, rb, a, ra, mid, -push.normalized);
+                        pair.ha = Hit(a, ra, b, rb);
+                        pair.hb = Hit(b, rb, a, ra);
                     }
                     now[a.GetInstanceID() < b.GetInstanceID() ? (a.GetInstanceID(), b.GetInstanceID()) : (b.GetInstanceID(), a.GetInstanceID())] = pair;
                 }

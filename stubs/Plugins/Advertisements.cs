@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Finished, Skipped, Failed }
+    public enum ShowResult { Finished, Skipped }
 
     public class ShowOptions
     {

@@ -5,9 +5,7 @@ namespace UnityStandardAssets.Vehicles.Car
 {
     public class CarController : MonoBehaviour
     {
-        public float MaxSpeed = 15f;
-        public float Acceleration = 10f;
-        public float TurnSpeed = 60f;
+        const float MaxSpeed = 15f, Acceleration = 10f, TurnSpeed = 60f;
 
         // footbrake and handbrake are not used: the caller passes its accel as footbrake and 0 as handbrake.
         public void Move(float steering, float accel, float footbrake, float handbrake)

@@ -12,7 +12,7 @@ namespace UnityEngine
             public float time;
         }
 
-        struct Pending
+        class Pending
         {
             public string parameter, eventName;
             public float left;
@@ -51,11 +51,9 @@ namespace UnityEngine
 
         protected internal override void OnEngineFrame()
         {
-            for (int i = 0; i < pending.Count; i++)
+            foreach (var p in pending)
             {
-                var p = pending[i];
                 p.left -= Time.deltaTime;
-                pending[i] = p;
             }
             while (true)
             {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Texture, Texture2D and TextureFormat: a size only; every pixel is the blank screen's grey.
+// Stand-in for UnityEngine's Texture2D and TextureFormat: a size only; every pixel is the blank screen's grey.
 using System;
 using System.Buffers.Binary;
 using System.IO;
@@ -12,15 +12,12 @@ namespace UnityEngine
         RGB24 = 3,
     }
 
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
-
-    public class Texture2D : Texture
+    public class Texture2D : Object
     {
         const byte Grey = 128;
+
+        public int width { get; private set; }
+        public int height { get; private set; }
 
         public Texture2D(int width, int height)
         {

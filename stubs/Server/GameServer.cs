@@ -14,18 +14,14 @@ public class GameServer
     private readonly int port;
     private HttpListener listener;
 
-    // port 0 picks a free one.
-    public GameServer(string folder, int port = 0)
+    // On a free port.
+    public GameServer(string folder)
     {
         this.folder = folder;
-        if (port == 0)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-        }
-        this.port = port;
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
     }
 
     public string Address { get { return "127.0.0.1:" + port; } }

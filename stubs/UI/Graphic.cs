@@ -19,6 +19,6 @@ namespace UnityEngine.UI
 
     public class RawImage : Graphic
     {
-        public Texture texture;
+        public Texture2D texture;
     }
 }
