@@ -64,10 +64,15 @@ public class AchieveMgr : ManagerBase<AchieveMgr>
     }
 
     /// <summary>
+    /// Counted only in a ride, so what a ride reaches is listed on its result.
     /// Saved (truncated) at every change; SaveMgr writes the file when the title or result ends.
     /// </summary>
     public void SetAchieveCnt(AchieveType type, float value)
     {
+        if (SingletonMonoBehaviour<GameMgr>.Instance.state != GameState.InGame)
+        {
+            return;
+        }
         Achieve achieve = table[(int)type];
         string name = type.ToString();
         float before = counts[(int)type];

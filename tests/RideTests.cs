@@ -218,6 +218,11 @@ public class RideTests
             Assert.DoesNotContain(AchieveMgr.Instance.GetCurrentUnlockAchieve(), a => a.nameKey == LocalizeKey.ACHIEVE_DRIVE_DISTANCE_MAX);
             Assert.InRange(PropTests.Count(AchieveType.DRIVE_DISTANCE_MAX), 110, 130);
             Assert.True(PropTests.Count(AchieveType.DRIVE_DISTANCE_SUM) > sum + 100);
+
+            int runOver = PropTests.Count(AchieveType.RUN_OVER_TRACK);
+            AchieveMgr.Instance.SetAchieveCnt(AchieveType.RUN_OVER_TRACK, 3);
+            Assert.Equal(runOver, PropTests.Count(AchieveType.RUN_OVER_TRACK));
+            Assert.DoesNotContain(AchieveMgr.Instance.GetCurrentUnlockAchieve(), a => a.nameKey == LocalizeKey.ACHIEVE_RUN_OVER_TRACK);
         }
     }
 }
