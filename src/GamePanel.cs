@@ -228,14 +228,15 @@ public class GamePanel : GUIPanel
 
         // Fade-out waits for the whole text animation plus a 0.5 s hold before shrinking findQuery
         // back to zero height.
-        iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 0.5f, "delay", currentFindQueryText.TotalAnimTime + 0.5f, "onupdate", "updateFadeFindQuery", "oncomplete", "completeFadeOutFindQuery"));
+        iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 0.5f, "delay", currentFindQueryText.TotalAnimTime + 0.5f, "onupdate", "updateFadeFindQuery", "oncomplete", "completeFadeOutFindQuery", "oncompleteparams", currentFindQueryText));
     }
 
-    void completeFadeOutFindQuery()
+    // Each fade-out destroys the text it was started for, so a later find's text stays.
+    void completeFadeOutFindQuery(AchieveText text)
     {
-        if(currentFindQueryText)
+        if(text)
         {
-            Destroy(currentFindQueryText.gameObject);
+            Destroy(text.gameObject);
         }
         findQuery.SetActive(false);
     }
@@ -275,16 +276,17 @@ public class GamePanel : GUIPanel
             "time", 0.5f,
             "delay", currentFindQueryText.TotalAnimTime + 0.5f,
             "onupdate", "updateFadeFindBikeorHuman",
-            "oncomplete", "completeFadeOutFindBikeorHuman"
+            "oncomplete", "completeFadeOutFindBikeorHuman",
+            "oncompleteparams", currentFindQueryText
         )
         );
     }
 
-    void completeFadeOutFindBikeorHuman()
+    void completeFadeOutFindBikeorHuman(AchieveText text)
     {
-        if (currentFindQueryText)
+        if (text)
         {
-            Destroy(currentFindQueryText.gameObject);
+            Destroy(text.gameObject);
         }
         findQuery.SetActive(false);
     }

@@ -47,9 +47,10 @@ public class Opening : MonoBehaviour
 		var targetPosition = iTween.PointOnPath(carPath, val);
 		car.MovePosition(targetPosition);
 
-		// Heading uses a point 0.1 ahead; plus 180 degrees faces it forward. Near the end the
-		// clamp makes both points equal, so the heading becomes 180.
+		// Heading uses a point 0.1 ahead; plus 180 degrees faces it forward. At the end the
+		// clamp makes both points equal, so the heading is kept as it was.
 		var next = Mathf.Clamp(val + 0.1f, 0f, 1f);
+		if (next == val) return;
 		var selfPos = iTween.PointOnPath(carPath, next);
 		float rot = Mathf.Atan2(targetPosition.x - selfPos.x, targetPosition.z - selfPos.z) * Mathf.Rad2Deg + 180f;
 		car.MoveRotation(Quaternion.Euler(
@@ -64,6 +65,7 @@ public class Opening : MonoBehaviour
 		human.transform.position = targetPosition;
 
 		var next = Mathf.Clamp(val + 0.1f, 0f, 1f);
+		if (next == val) return;
 		var selfPos = iTween.PointOnPath(path, next);
 		float rot = Mathf.Atan2(targetPosition.x - selfPos.x, targetPosition.z - selfPos.z) * Mathf.Rad2Deg + 180f;
 		var euler = human.transform.eulerAngles;

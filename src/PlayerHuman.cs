@@ -216,8 +216,8 @@ public class PlayerHuman : MonoBehaviour
 	private void onEndJump ()
 	{
 		float distance = Vector3.Distance (bombJumpStartPos, rigid.transform.position);
-		// Pushes the window ahead of now so the landing does not start a new bomb jump at once.
-		lastBombTime = Time.time + BombJumpAllowTime;
+		// Closes the window so a later rise starts a bomb jump only after a new blast.
+		lastBombTime = Time.time - BombJumpAllowTime;
 		Debug.Log ("bomb jumped " + distance);
 		if (currentBombType == BombType.BARREL)
 		{

@@ -20,7 +20,8 @@ public class RocketPlayer : Player {
 		base.FixedUpdate();
 		if (isGatyaMode) return;
 
-		if(SingletonMonoBehaviour<GameMgr>.Instance.state != GameState.InGame) return;
+		// The booster goes off once the run is over, even while the key is still held.
+		if(SingletonMonoBehaviour<GameMgr>.Instance.state != GameState.InGame) { SetRocketBooster(false); return; }
 		
 		bool press = SingletonMonoBehaviour<InputMgr>.Instance.GetKey(InputKey.Drift) && isGrounded() && IsBikeControllable();
 		

@@ -162,13 +162,14 @@ public class StageMgr : ManagerBase<StageMgr> {
 	}
 
 	/// <summary>
-	/// Each call adds another detector, so repeated calls stack components on the same object.
+	/// Adds a detector to each tagged object that has none yet.
 	/// </summary>
 	private void InitCollisionEventDetectors()
 	{
 		for(int i = 0; i < allRigidbody.Length; i++)
 		{
 			Rigidbody rig = allRigidbody[i];
+			if(rig.gameObject.GetComponent<CollisionEventDetector>() != null) continue;
 			switch(rig.gameObject.tag)
 			{
 			case "StageObject_WoodBox":
@@ -217,8 +218,7 @@ public class StageMgr : ManagerBase<StageMgr> {
 	/// </summary>
 	private void updateDisableFarRigidObject()
 	{
-		// An empty allRigidbody makes the modulo divide by zero.
-		for(int i = 0; i < 100; i++)
+		for(int i = 0; i < 100 && allRigidbody.Length > 0; i++)
 		{
 			Rigidbody p = allRigidbody[(fixedUpdateCnt*100+i)%allRigidbody.Length];
 			// Awake bodies are never culled, so moving objects keep simulating when far.
@@ -259,10 +259,10 @@ public class StageMgr : ManagerBase<StageMgr> {
 	}
 
 	/// <summary>
-	/// Ten humans per step; an empty humanList makes the modulo divide by zero.
+	/// Ten humans per step; none on a stage without humans.
 	/// </summary>
 	private void updateDisableFarHuman(){
-		for(int i = 0; i < 10; i++)
+		for(int i = 0; i < 10 && humanList.Count > 0; i++)
 		{
 			Human p = humanList[(fixedUpdateCnt*10+i)%humanList.Count];
 			bool active = SingletonMonoBehaviour<PlayerMgr>.Instance.IsInPlayer(p.transform, 100, true);
@@ -300,7 +300,7 @@ public class StageMgr : ManagerBase<StageMgr> {
 	/// OnDisableOnFar runs only on a state change.
 	/// </summary>
 	private void updateDisableFarCar(){
-		for(int i = 0; i < 1; i++)
+		for(int i = 0; i < 1 && enemyCarList.Count > 0; i++)
 		{
 			EnemyCar p = enemyCarList[(fixedUpdateCnt*1+i)%enemyCarList.Count];
 			bool nowActive = SingletonMonoBehaviour<PlayerMgr>.Instance.IsInPlayer(p.transform, 100, true);
@@ -342,11 +342,11 @@ public class StageMgr : ManagerBase<StageMgr> {
 	}
 
 	/// <summary>
-	/// One stage object per step, same round-robin and empty-list rule as cars.
+	/// One stage object per step, same round-robin as cars; none on a stage without them.
 	/// </summary>
 	private void updateDisableFarStageObject()
 	{
-		for(int i = 0; i < 1; i++)
+		for(int i = 0; i < 1 && stageObjectList.Length > 0; i++)
 		{
 			StageObjectBase p = stageObjectList[(fixedUpdateCnt*1+i)%stageObjectList.Length];
 			bool nowActive = SingletonMonoBehaviour<PlayerMgr>.Instance.IsInPlayer(p.transform, 100, true);

@@ -33,6 +33,10 @@ public class PropTests
             w.Do("click TapToStart", "wait 1");
             Ride(w, -3, 65, "wait 3");
             Assert.True(Count(AchieveType.PUNCHED_BARREL_DISTANCE) > 0);
+            // A rise soon after the landing, with no new blast, is no bomb jump.
+            PlayerMgr.Instance.GetPlayerHuman().transform.position += Vector3.up * 3;
+            w.Do("wait 1");
+            Assert.Single(w.Lines, l => l.StartsWith("bomb jumped"));
             Ride(w, -5, 30, "wait 3");
             Assert.Equal(2, w.Lines.Count(l => l.StartsWith("bomb jumped")));
             Ride(w, 5, 55, "wait 3");
@@ -101,6 +105,24 @@ public class PropTests
             Put(0, 60);
             w.Do("wait 0.2");
             Assert.True(chaser.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void AStageWithoutPeopleCarsPropsOrLooseObjectsIsRiddenWithoutErrors()
+    {
+        using (var w = new World())
+        {
+            // Stage 1 as built, with its people, cars, props and loose objects left out.
+            Engine.RegisterScene(2, () =>
+            {
+                Stages.Build(1);
+                foreach (Component c in Object.FindObjectsOfType<HumanSpawnData>().Concat<Component>(Object.FindObjectsOfType<EnemyCarSpawnData>()).Concat(Object.FindObjectsOfType<StageObjectBase>())) c.gameObject.SetActive(false);
+                GameObject.FindWithTag("DynamicObjectParent").SetActive(false);
+            });
+            w.Do("click DebugShow", "click DebugStage1", "wait 2", "click DebugHide", "click TapToStart", "wait 6");
+            Assert.True(ScoreMgr.Instance.PathedDistance > 0);
+            Assert.False(w.Logged("DivideByZeroException"));
         }
     }
 

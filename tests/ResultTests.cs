@@ -290,6 +290,8 @@ public class ResultTests
             w.Do("click BackTitleButton");
             Assert.Equal(GameState.Title, GameMgr.Instance.state);
             Assert.Contains("[TitleMain]", w.Screen());
+            // Each tagged prop keeps one hit detector however often the title comes back.
+            Assert.Equal(5, GameObject.FindWithTag("DynamicObjectParent").GetComponentsInChildren<CollisionEventDetector>(true).Length);
         }
     }
 }
