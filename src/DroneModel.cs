@@ -16,7 +16,7 @@ public class DroneModel : MonoBehaviour {
 
 	void Update () {
 		updateFanModel();
-		udpateGuardTilt();
+		updateGuardTilt();
 	}
 
 	private void updateFanModel(){
@@ -27,7 +27,7 @@ public class DroneModel : MonoBehaviour {
 		}
 	}
 
-	private void udpateGuardTilt(){
+	private void updateGuardTilt(){
 		// Tilt is 3 degrees per speed unit, clamped to 0 to 30, eased 10 percent per frame.
 		float speed = playerBike.GetPlayerSpeed();
 		float ang = speed * 3f;

@@ -13,7 +13,7 @@ public class DronePlayer : Player {
 	protected override void Update(){
 		base.Update();
 		updateFanModel();
-		udpateGuardTilt();
+		updateGuardTilt();
 	}
 
 	private void updateFanModel(){
@@ -25,7 +25,7 @@ public class DronePlayer : Player {
 		}
 	}
 
-	private void udpateGuardTilt(){
+	private void updateGuardTilt(){
 		float speed = GetPlayerSpeed();
 		// Tilt is 3 degrees per speed unit capped at 30, so speed 10 or more gives full tilt.
 		float ang = speed * 3f;

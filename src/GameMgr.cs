@@ -43,10 +43,10 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
     public void OnInitReult()
     {
         SingletonMonoBehaviour<ScreenShotMgr>.Instance.TakeAndSetScreenShot();
-        StartCoroutine(coroutineLateOnInitReult());
+        StartCoroutine(coroutineLateOnInitResult());
     }
     bool canPause = true;
-    System.Collections.IEnumerator coroutineLateOnInitReult()
+    System.Collections.IEnumerator coroutineLateOnInitResult()
     {
         // Pausing is blocked until the play count is saved and the Result state is set.
         canPause = false;

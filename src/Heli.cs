@@ -66,26 +66,26 @@ public class Heli : StageObjectBase
 	{
 		var playerRigid = SingletonMonoBehaviour<PlayerMgr>.Instance.GetPlayer().GetRigidbody();
 
-		var targetTraget = playerRigid.transform.position + playerRigid.transform.forward * targetForwardDistance;
+		var targetPos = playerRigid.transform.position + playerRigid.transform.forward * targetForwardDistance;
 
-		targetTraget.y = calcYPosition(playerRigid.position);
+		targetPos.y = calcYPosition(playerRigid.position);
 
-		Debug.DrawLine(transform.position, targetTraget);
+		Debug.DrawLine(transform.position, targetPos);
 
 		if (Time.time >= chaseEndTime)
 		{
-			targetTraget = new Vector3(-1000f, 60f, 0);
+			targetPos = new Vector3(-1000f, 60f, 0);
 		}
 
 		// Only the direction of this 1% lerp is used; speed comes from calcPower, so the step size
 		// here does not matter.
-		var lerpPos = Vector3.Lerp(transform.position, targetTraget, 0.01f);
+		var lerpPos = Vector3.Lerp(transform.position, targetPos, 0.01f);
 
 		var sa = lerpPos - transform.position;
 		sa.Normalize();
-		heliRigid.velocity = sa * calcPower( targetTraget);
+		heliRigid.velocity = sa * calcPower( targetPos);
 
-		Debug.DrawLine(transform.position, transform.position + sa * calcPower(targetTraget) , Color.red);
+		Debug.DrawLine(transform.position, transform.position + sa * calcPower(targetPos) , Color.red);
 
 	    
 		// Rotate.

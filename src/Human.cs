@@ -31,7 +31,7 @@ public class Human : MonoBehaviour
 	private HumanType type;
 	private HumanAnimState animState;
 
-	private float nextWalkStateChagneTime;
+	private float nextWalkStateChangeTime;
 
 	private int walkPositionIndex;
 
@@ -148,7 +148,7 @@ public class Human : MonoBehaviour
 
 	void initWalkAnimation()
 	{
-		nextWalkStateChagneTime = Time.time + walkIdleTime;
+		nextWalkStateChangeTime = Time.time + walkIdleTime;
 		animState = HumanAnimState.Idle;
 		walkPositionIndex = 0;
 	}
@@ -158,7 +158,7 @@ public class Human : MonoBehaviour
 		switch( animState)
 		{
 			case HumanAnimState.Idle:
-				if(Time.time >= nextWalkStateChagneTime)
+				if(Time.time >= nextWalkStateChangeTime)
 				{
 					animState = HumanAnimState.Walk;
 					// Moves to the next point before walking, wrapping to 0; an empty MovePosDatas
@@ -185,7 +185,7 @@ public class Human : MonoBehaviour
 				if ((transform.position - target).magnitude <= 0.3f)
 				{
 					animState = HumanAnimState.Idle;
-					nextWalkStateChagneTime = Time.time + walkIdleTime;
+					nextWalkStateChangeTime = Time.time + walkIdleTime;
 					
 					// Picks one of idle variants 1 to 4; the upper bound of Range is exclusive.
 					int randomIdle = UnityEngine.Random.Range(1, 5);

@@ -8,10 +8,10 @@ public class OptionSubPanel : SubPanelBase {
     public override void OnOpen() {
         base.OnOpen();
 
-        this.initSubPanls();
+        this.initSubPanels();
     }
 
-    private void initSubPanls() {
+    private void initSubPanels() {
         foreach(var p in this.subPanels) {
             p.OnOpenParentPanel();
         }

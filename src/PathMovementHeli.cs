@@ -30,16 +30,16 @@ public class PathMovementHeli : Heli
 		timeCnt += Time.deltaTime;
 		// Wraps every moveTime seconds; a moveTime of zero gives NaN.
 		var ratio = (timeCnt % moveTime) / moveTime;
-		var targetTraget = iTween.PointOnPath(nodes, ratio);
+		var targetPos = iTween.PointOnPath(nodes, ratio);
 
-		heliRigid.MovePosition(targetTraget);
+		heliRigid.MovePosition(targetPos);
 
 		// Heading comes from a point 5% behind; at the path start it clamps to 0 and the two
 		// points can coincide.
 		var next = Mathf.Clamp(ratio - 0.05f, 0f, 1f);
 		var selfPos = iTween.PointOnPath(nodes, next);
 
-		var diff = targetTraget - selfPos;
+		var diff = targetPos - selfPos;
 		float rot = Mathf.Atan2(diff.x, diff.z) * Mathf.Rad2Deg;
 
 		var euler = transform.localEulerAngles;

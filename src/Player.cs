@@ -7,9 +7,9 @@ using UnityEngine;
 public class Player : MonoBehaviour
 {
 	private const float	DriftStartableSpeed = 4.0f;
-	private const float	DriftSmokeEmitionRateMax = 80.0f;
-	private const float	DriftSmokeEmittionRateAdd = 50.0f;
-	private const float	DriftSmokeEmittionRateSub = 80.0f;
+	private const float	DriftSmokeEmissionRateMax = 80.0f;
+	private const float	DriftSmokeEmissionRateAdd = 50.0f;
+	private const float	DriftSmokeEmissionRateSub = 80.0f;
     /// <summary>
     /// Also reused as the stabilize ratio while drifting and as the base engine pitch.
     /// </summary>
@@ -93,7 +93,7 @@ public class Player : MonoBehaviour
 	private float lastMovedTime;
 	private Vector3 humanBodyLastPos;
 	private Vector3 bikeLastPos;
-	private float bikeUnconrollableTimeCnt;
+	private float bikeUncontrollableTimeCnt;
 
 	private float lastIsGroundCheckTime;
 	private bool lastIsGroundCheckResult;
@@ -237,21 +237,21 @@ public class Player : MonoBehaviour
 			if (IsBikeControllable ())
 			{
 				// Signed lean in degrees, positive when leaning left (see getTilt).
-				float tilo = getTilt ();
+				float tilt = getTilt ();
 				if(leftKey)
 				{
-					// Mathf.Clamp(tilo, 0, tilo) gives a lower bound above the upper bound when
-					// tilo is negative; the result is then tilo for either sign.
-					tilo = Mathf.Clamp(tilo, 0, tilo);
-					torque.z = sidePowerBase + humanParam.sidePower * tilo;
+					// Mathf.Clamp(tilt, 0, tilt) gives a lower bound above the upper bound when
+					// tilt is negative; the result is then tilt for either sign.
+					tilt = Mathf.Clamp(tilt, 0, tilt);
+					torque.z = sidePowerBase + humanParam.sidePower * tilt;
 				}
 
 				if (rightKey)
 				{
-					// Mathf.Clamp(tilo, tilo, 0) returns tilo when tilo <= 0 and 0 when tilo is
+					// Mathf.Clamp(tilt, tilt, 0) returns tilt when tilt <= 0 and 0 when tilt is
 					// positive.
-					tilo = Mathf.Clamp(tilo, tilo, 0);
-					torque.z = -sidePowerBase + humanParam.sidePower * tilo;
+					tilt = Mathf.Clamp(tilt, tilt, 0);
+					torque.z = -sidePowerBase + humanParam.sidePower * tilt;
 				}
 			}
 			else
@@ -338,11 +338,11 @@ public class Player : MonoBehaviour
 	//=============================================================
 	private Vector3 getTiltTorque (Vector3 currentTorque)
 	{
-		float tilo = getTilt ();
+		float tilt = getTilt ();
 		// Beyond ±60 degrees of lean, no yaw is added and the Y torque stays as passed in.
-		if (tilo <= 60 && tilo >= -60)
+		if (tilt <= 60 && tilt >= -60)
 		{
-			currentTorque.y = tilo * playerParam.tiltTorque;
+			currentTorque.y = tilt * playerParam.tiltTorque;
 		}
 		return currentTorque;
 	}
@@ -379,14 +379,14 @@ public class Player : MonoBehaviour
 	//=============================================================
 	protected Vector3 getStabilizeTorque (Vector3 currentTorque, bool leftKey, bool rightKey)
 	{
-		float tilo = getTilt ();
+		float tilt = getTilt ();
 
 		//Set currentStabilizeRatio
 		updateStabilizeRatio (leftKey||rightKey);
 
 		// Pushes the lean back toward upright in proportion to the lean angle; the ratio sets how
 		// strongly.
-		currentTorque.z += tilo * humanParam.stabilizerTorque * currentStabilizeRatio;
+		currentTorque.z += tilt * humanParam.stabilizerTorque * currentStabilizeRatio;
 		return currentTorque;
 	}
 
@@ -595,11 +595,11 @@ public class Player : MonoBehaviour
 	//=============================================================
 	private bool checkBackJump (GameObject boostSourceObj, bool checkOnly = false)
 	{
-		Vector3 bikeFormard = rigid.transform.forward;
+		Vector3 bikeForward = rigid.transform.forward;
 		Vector3 boosterForward = boostSourceObj.transform.forward;
 		// Sum of two unit forwards: when they point roughly opposite, every component stays at or
 		// below 1. Example: aligned forwards give 2 on that axis.
-		Vector3 calc = bikeFormard + boosterForward;
+		Vector3 calc = bikeForward + boosterForward;
 		float length = Mathf.Max (Mathf.Abs(calc.x), Mathf.Abs(calc.y), Mathf.Abs(calc.z));
 
 		if (length <= 1.0f && !checkOnly)
@@ -636,8 +636,8 @@ public class Player : MonoBehaviour
 			float rate = rearWheelSlipSmoke.emissionRate;
 
 			// Smoke builds at 50/s while drifting and fades at 80/s otherwise, clamped to 0..80.
-			rate += isDrifting ? Time.deltaTime * DriftSmokeEmittionRateAdd : -Time.deltaTime * DriftSmokeEmitionRateMax;
-			rearWheelSlipSmoke.emissionRate = Mathf.Clamp (rate, 0, DriftSmokeEmitionRateMax);
+			rate += isDrifting ? Time.deltaTime * DriftSmokeEmissionRateAdd : -Time.deltaTime * DriftSmokeEmissionRateMax;
+			rearWheelSlipSmoke.emissionRate = Mathf.Clamp (rate, 0, DriftSmokeEmissionRateMax);
 		}
 	}
 
@@ -662,11 +662,11 @@ public class Player : MonoBehaviour
 
 		if (!IsBikeControllable())
 		{
-			bikeUnconrollableTimeCnt += Time.deltaTime;
+			bikeUncontrollableTimeCnt += Time.deltaTime;
 		}
 		else
 		{
-			bikeUnconrollableTimeCnt = 0;
+			bikeUncontrollableTimeCnt = 0;
 		}
 
 		Vector3 humanPosDis = humanBodyLastPos - humanBody.transform.position;
@@ -687,7 +687,7 @@ public class Player : MonoBehaviour
 		float time = Time.time - lastMovedTime;
 		// The run ends after 3 seconds of stalling or 3 seconds with the rider more than 3 units
 		// from the bike.
-		if(gameEndConfirmTime <= time || gameEndConfirmTime <= bikeUnconrollableTimeCnt)
+		if(gameEndConfirmTime <= time || gameEndConfirmTime <= bikeUncontrollableTimeCnt)
 		{
 			endInGame ();
 			// Latches so endInGame fires only once per run.

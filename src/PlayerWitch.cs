@@ -79,19 +79,19 @@ public class PlayerWitch : PlayerHuman {
 	private void OnAllHandRefused(){
 		Debug.Log("All Hand Released");
 		allHandRefused = true;
-		startFLying();
+		startFlying();
 	}
 
 	private void initFlyingData(){
 		flyingCollider.enabled = false;
 		flyingParticle.gameObject.SetActive(false);
-		// Component lists are taken here so startFLying can remove every ragdoll part.
+		// Component lists are taken here so startFlying can remove every ragdoll part.
 		ragdollCollider = gameObject.GetComponentsInChildren<Collider>();
 		ragdollRigids = gameObject.GetComponentsInChildren<Rigidbody>();
 		ragdollJoint = gameObject.GetComponentsInChildren<CharacterJoint>();
 	}
 
-	private void startFLying(){
+	private void startFlying(){
 		foreach(Collider c in ragdollCollider){
 			c.enabled= false;
 		}

@@ -40,11 +40,11 @@ public class ResultPanel : GUIPanel
         // direction.
         isPauseResultDirection = false;
         pauseRequestCount = 0;
-        StartCoroutine(coroutineButtonUnlockLator());
+        StartCoroutine(coroutineButtonUnlockLater());
 
         // Sub panel 0 is opened first. The review prompt (index 3) and any direction are opened on
         // top of it afterwards.
-        initSubPanls();
+        initSubPanels();
         initMovieGift();
         initFreeGift();
         initGatya();
@@ -63,7 +63,7 @@ public class ResultPanel : GUIPanel
         StartCoroutine(startResultDirection());
 	}
 
-    IEnumerator coroutineButtonUnlockLator()
+    IEnumerator coroutineButtonUnlockLater()
     {
         yield return new WaitForSeconds(1.0f);
         lockAllButtons = false;
@@ -82,7 +82,7 @@ public class ResultPanel : GUIPanel
 
     ResultSubPanelEnum latestOpenSubPanel;
 
-    void initSubPanls()
+    void initSubPanels()
     {
         foreach (SubPanelBase subPanel in subPanels)
         {
@@ -556,7 +556,7 @@ public class ResultPanel : GUIPanel
     {
         //レビューしたか。 No or Later?
         SaveMgr.ReviewState state = SingletonMonoBehaviour<SaveMgr>.Instance.LoadReviewState();
-        int plyaedCount = SingletonMonoBehaviour<SaveMgr>.Instance.LoadPlayCount();
+        int playedCount = SingletonMonoBehaviour<SaveMgr>.Instance.LoadPlayCount();
 
         switch (state)
         {
@@ -567,13 +567,13 @@ public class ResultPanel : GUIPanel
                 //    
                 //    if(N%10=0)R=True
                 //    if(N%10!=0)R=False
-                plyaedCount -= ReviewPanelShowFirstCount;
-                if (plyaedCount < 0)
+                playedCount -= ReviewPanelShowFirstCount;
+                if (playedCount < 0)
                 {
                     return false;
                 }
 
-                return plyaedCount % ReviewPanelShowCountInterval == 0;
+                return playedCount % ReviewPanelShowCountInterval == 0;
 
             case SaveMgr.ReviewState.Reviewed:
             default:

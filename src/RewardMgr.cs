@@ -165,7 +165,7 @@ public class RewardMgr : ManagerBase<RewardMgr>
     private const int MovieGiftPoint = 200;
 
     // 表示確率
-    private const float MoveGiftPercent = 0.4f;
+    private const float MovieGiftPercent = 0.4f;
 
 
     void setMovieGiftButtonVisible()
@@ -177,7 +177,7 @@ public class RewardMgr : ManagerBase<RewardMgr>
         if (SingletonMonoBehaviour<AdMgr>.Instance.CanShowRewardMovie())
         {
             // 広告枠がある時は、確率で表示する
-            bVisible = (UnityEngine.Random.Range(0.0f, 1.0f) <= MoveGiftPercent);
+            bVisible = (UnityEngine.Random.Range(0.0f, 1.0f) <= MovieGiftPercent);
         }
         else
         {

@@ -84,7 +84,7 @@ public class SerialIDSubPanel : SubPanelBase {
     }
 
     private void onFailRequest(string error) {
-        this.CannnotConnect();
+        this.CannotConnect();
     }
 
 
@@ -116,7 +116,7 @@ public class SerialIDSubPanel : SubPanelBase {
         this.ShowDialog(LocalizeMgr.Instance.GetWord(DSSLocalize.LocalizeKey.SERIAL_NG));
     }
 
-    private void CannnotConnect() {
+    private void CannotConnect() {
         this.ShowDialog(LocalizeMgr.Instance.GetWord(DSSLocalize.LocalizeKey.SERIAL_NOT_CONNECT));
     }
 

@@ -15,21 +15,21 @@ public class SoundEffectMgr : ManagerBase<SoundEffectMgr> {
 	private Dictionary<SEType, SoundEffectClip> soundDic;
 
 	private int NextAllowedSoundTime;
-	private SoundEffectClip lastPleyedSound;
+	private SoundEffectClip lastPlayedSound;
 
 	private bool isMute;
 
 	[SerializeField] private AudioSource lovePointGainAudio;
 
 	/// <summary>
-	/// Seeding lastPleyedSound keeps the priority comparison in Set from reading null before the
+	/// Seeding lastPlayedSound keeps the priority comparison in Set from reading null before the
 	/// first sound plays.
 	/// </summary>
 	protected override void Awake(){
 		base.Awake();
 		initDic();
 		if(SoundClips != null && SoundClips.Count > 0){
-			lastPleyedSound = SoundClips[0];
+			lastPlayedSound = SoundClips[0];
 		}
 	}
 
@@ -66,14 +66,14 @@ public class SoundEffectMgr : ManagerBase<SoundEffectMgr> {
 		// through; equal priority is dropped.
 		if(Time.frameCount >= NextAllowedSoundTime){
 			isPlay = true;
-		}else if(lastPleyedSound.priority < data.priority){
+		}else if(lastPlayedSound.priority < data.priority){
 			isPlay = true;
 		}
 
 		if(isPlay){
 			// Any sound that plays, including a priority override, restarts the 3-frame window.
 			NextAllowedSoundTime = Time.frameCount + SoundIntervalFrame;
-			lastPleyedSound = data;
+			lastPlayedSound = data;
 			mainAudio.PlayOneShot(data.audioClip);
 		}
 	}

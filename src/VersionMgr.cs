@@ -16,7 +16,7 @@ public class VersionMgr : ManagerBase<VersionMgr> {
 	private const int timeout = 2;
 
 	// response allow time second 
-	private float responsAllowTime;
+	private float responseAllowTime;
 	
 	// cache instance
 	private NKWWW nkwww;
@@ -26,8 +26,8 @@ public class VersionMgr : ManagerBase<VersionMgr> {
 		base.Start();
 		nkwww = new NKWWW(settingFileURL, this);
 		nkwww.TimeOut = timeout;
-		// responsAllowTime holds the deadline, 2 seconds after the request starts.
-		responsAllowTime = Time.time + timeout;
+		// responseAllowTime holds the deadline, 2 seconds after the request starts.
+		responseAllowTime = Time.time + timeout;
 		nkwww.Request(OnSuccess, OnFailed, OnTimeout);
 	}
 

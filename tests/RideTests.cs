@@ -172,7 +172,7 @@ public class RideTests
         using (var w = new World())
         {
             SoundEffectMgr se = SoundEffectMgr.Instance;
-            System.Func<SEType> last = () => ((SoundEffectClip)Build.Get(se, "lastPleyedSound")).type;
+            System.Func<SEType> last = () => ((SoundEffectClip)Build.Get(se, "lastPlayedSound")).type;
             w.Do("click OptionButton");
             se.Set(SEType.LoveAndPeace);
             Assert.Equal(SEType.LoveAndPeace, last());
