@@ -241,7 +241,7 @@ public class GamePanel : GUIPanel
         findQuery.SetActive(false);
     }
 
-    public void ShowFindBikeorHuman(string localizeKeyString)
+    public void ShowFindBikeorHuman(string itemName)
     {
         findQuery.SetActive(true);
         iTween.ValueTo(gameObject, iTween.Hash(
@@ -250,7 +250,7 @@ public class GamePanel : GUIPanel
             "time", 0.5f,
             "onupdate", "updateFadeFindBikeorHuman",
             "oncomplete", "completeFadeInFindBikeorHuman",
-            "oncompleteparams", localizeKeyString));
+            "oncompleteparams", itemName));
     }
 
     void updateFadeFindBikeorHuman(float val)
@@ -262,12 +262,12 @@ public class GamePanel : GUIPanel
     /// The string given to ShowFindBikeorHuman arrives here through oncompleteparams. It goes to
     /// SetText unchanged, with no GetWord lookup.
     /// </summary>
-    void completeFadeInFindBikeorHuman(string localizeKeyString)
+    void completeFadeInFindBikeorHuman(string itemName)
     {
         currentFindQueryText = Instantiate<AchieveText>(achieveTextPrefab);
         currentFindQueryText.transform.parent = findQuery.transform;
         currentFindQueryText.transform.localPosition = Vector3.zero;
-        currentFindQueryText.SetText(localizeKeyString);
+        currentFindQueryText.SetText(itemName);
         currentFindQueryText.StartAnim(null);
 
         iTween.ValueTo(gameObject, iTween.Hash(

@@ -36,13 +36,13 @@ public class GarekiMgr : ManagerBase<GarekiMgr>{
     {
         float pathedDistance = SingletonMonoBehaviour<ScoreMgr>.Instance.PathedDistanceSum;
 
-        int i = GetCalcGarekiDisableNm(pathedDistance);
+        int disableCount = GetCalcGarekiDisableNm(pathedDistance);
 
-        Debug.Log(string.Format("disabled {0} gareki, distance {1}", i,pathedDistance));
+        Debug.Log(string.Format("disabled {0} gareki, distance {1}", disableCount,pathedDistance));
 
         // The count is already clamped to GarekiList.Count, so the break is only a second bound on
         // that index.
-        for (int k = 0; k < i; k++)
+        for (int k = 0; k < disableCount; k++)
         {
             if (k >= GarekiList.Count)
             {

@@ -19,7 +19,7 @@ public class HitGetBakeorPlayer : MonoBehaviour
 	[SerializeField]
 	private LocalizeKey Key;
 
-	private String LocalizeKeyString;
+	private String LocalizedItemName;
 	
 	[SerializeField]
 	private int ItemNum;
@@ -38,9 +38,9 @@ public class HitGetBakeorPlayer : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		LocalizeKeyString = SingletonMonoBehaviour<LocalizeMgr>.Instance.GetWord(Key);
+		LocalizedItemName = SingletonMonoBehaviour<LocalizeMgr>.Instance.GetWord(Key);
 
-		Debug.Log("LocalizeKeyString" + LocalizeKeyString);
+		Debug.Log("LocalizedItemName" + LocalizedItemName);
 
 		// Already unlocked items stay inert, so they cannot be found again.
 		if (ItemStatus == GetItem.Bike)
@@ -100,7 +100,7 @@ public class HitGetBakeorPlayer : MonoBehaviour
 		getEffect.SetActive(true);
 
 		SingletonMonoBehaviour<SoundEffectMgr>.Instance.Set(SEType.Find_Query);
-		SingletonMonoBehaviour<GUIManagerEx>.Instance.GetPanel<GamePanel>().ShowFindBikeorHuman(LocalizeKeyString);
+		SingletonMonoBehaviour<GUIManagerEx>.Instance.GetPanel<GamePanel>().ShowFindBikeorHuman(LocalizedItemName);
 
 		// Drives the point light through lightCurve over 5 seconds via the updatePointLight
 		// callback.

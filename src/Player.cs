@@ -60,7 +60,7 @@ public class Player : MonoBehaviour
 	[SerializeField] private ParticleSystem rearWheelSlipSmoke;
 
 	private Vector3	lastFrameVelocity;
-	private Vector3 lastFrameTorque;
+	private Vector3 lastFrameAngularVelocity;
 
 	[SerializeField] private Transform	NormalCameraPos;
 	[SerializeField] private Transform	OculusCameraPos;
@@ -205,7 +205,7 @@ public class Player : MonoBehaviour
 		// Saved before any force is applied this step so SetDriftImpact can restore the pre-impact
 		// motion.
 		lastFrameVelocity = rigid.velocity;
-		lastFrameTorque = rigid.angularVelocity;
+		lastFrameAngularVelocity = rigid.angularVelocity;
 		updateTireModel ();
 		updateBooster ();
 
@@ -304,9 +304,9 @@ public class Player : MonoBehaviour
 			else
 			{
 				//	反対方向へのドリフトせん回転を抑える
-				Vector3 angVelocity = new Vector3(-40, 0, 0);
+				Vector3 counterTorque = new Vector3(-40, 0, 0);
 				// Constant pitch torque about local X, applied every grounded drift step.
-				rigid.AddRelativeTorque(angVelocity, ForceMode.Acceleration);
+				rigid.AddRelativeTorque(counterTorque, ForceMode.Acceleration);
 			}
 		}
 		else
@@ -324,14 +324,13 @@ public class Player : MonoBehaviour
 	{
 		// Forward power is forwardPower while speed is at or below maxSpeed and falls off above
 		// it. Example: maxSpeed 10 and speed 20 give half power.
-		float vef = getRelativeVelocity ().z;
+		float forwardSpeed = getRelativeVelocity ().z;
 		float basePower = playerParam.forwardPower;
-		// Despite its name, this holds maxSpeed.
-		float mass = playerParam.maxSpeed;
-		float massF = 1.0f / mass;
+		float maxSpeed = playerParam.maxSpeed;
+		float invMaxSpeed = 1.0f / maxSpeed;
 		// The clamp keeps the divisor at least 1, so power never exceeds forwardPower; reversing
 		// gets full power.
-		float power = basePower / Mathf.Clamp (vef * massF, 1, 100);
+		float power = basePower / Mathf.Clamp (forwardSpeed * invMaxSpeed, 1, 100);
 		return power;
 	}
 
@@ -518,7 +517,7 @@ public class Player : MonoBehaviour
 		// Undoes the current step's velocity change by restoring the motion saved at the start of
 		// FixedUpdate.
 		rigid.velocity = lastFrameVelocity;
-		rigid.angularVelocity = lastFrameTorque;
+		rigid.angularVelocity = lastFrameAngularVelocity;
 	}
 
 	//=============================================================
@@ -938,12 +937,12 @@ public class Player : MonoBehaviour
 	{
 		// Height is measured from the stage ground top, not from the ground under the bike.
 		float groundYPos = StageMgr.Instance.GetGroundTopPosY ();
-		bool isAlive = isGrounded ();
+		bool isOnGround = isGrounded ();
 		bool isFal = true;
 		float posY = (rigid.transform.position.y - groundYPos);
 		bool isPosHeight = posY >= jumpAllowPosY;
 
-		if (!isAlive && isFal && isPosHeight)
+		if (!isOnGround && isFal && isPosHeight)
 		{
 			if (!isCurrentJump)
 			{

@@ -133,12 +133,12 @@ public class RewardMgr : ManagerBase<RewardMgr>
         if (data != string.Empty)
         {
             // データがあればその値を取得する
-            long filedValue;
-            // If parsing fails, filedValue stays 0 and the gift time becomes DateTime.MinValue,
+            long savedTicks;
+            // If parsing fails, savedTicks stays 0 and the gift time becomes DateTime.MinValue,
             // which is already in the past.
-            long.TryParse(data, out filedValue);
+            long.TryParse(data, out savedTicks);
             // セーブデータ値からDateTime変換
-            freeGiftWillGetTime = new DateTime(filedValue);
+            freeGiftWillGetTime = new DateTime(savedTicks);
         }
         else
         {
@@ -266,13 +266,13 @@ public class RewardMgr : ManagerBase<RewardMgr>
         float nowDistance = SingletonMonoBehaviour<ScoreMgr>.Instance.PathedDistanceSum;
         // Comparing counts at the start and end distance sets off the Gareki effect only when this
         // run crossed a new threshold.
-        int startFoodNum = SingletonMonoBehaviour<GarekiMgr>.Instance.GetCalcGarekiDisableNm(GameStartPathedDistanceSum);
-        int nowFoodNum = SingletonMonoBehaviour<GarekiMgr>.Instance.GetCalcGarekiDisableNm(nowDistance);
+        int startGarekiNum = SingletonMonoBehaviour<GarekiMgr>.Instance.GetCalcGarekiDisableNm(GameStartPathedDistanceSum);
+        int nowGarekiNum = SingletonMonoBehaviour<GarekiMgr>.Instance.GetCalcGarekiDisableNm(nowDistance);
 
         List<ResultDirectionType> directionList = new List<ResultDirectionType>();
         Debug.Log("check ResultDirection");
 
-        if (startFoodNum < nowFoodNum)
+        if (startGarekiNum < nowGarekiNum)
         {
             Debug.Log("Gareki Direction");
             directionList.Add(ResultDirectionType.Gareki);

@@ -67,13 +67,13 @@ public class SerialIDSubPanel : SubPanelBase {
 
         Dictionary<string, System.Object> dict = Json.Deserialize(jsonStr) as Dictionary<string, System.Object>;
 
-        string key = dict["value"].ToString();
-        string val = dict["RegisterMethod"].ToString();
+        string resultCode = dict["value"].ToString();
+        string registerMethod = dict["RegisterMethod"].ToString();
 
-        Debug.Log("resister " + val);
+        Debug.Log("resister " + registerMethod);
 
-        if (key == "1") {
-            if (val == "UnLockAll") {
+        if (resultCode == "1") {
+            if (registerMethod == "UnLockAll") {
                 this.UnLockAll();
             } else { 
                 this.UnLockOK();

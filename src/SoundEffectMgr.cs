@@ -14,7 +14,7 @@ public class SoundEffectMgr : ManagerBase<SoundEffectMgr> {
 	[SerializeField] public List<SoundEffectClip> SoundClips;
 	private Dictionary<SEType, SoundEffectClip> soundDic;
 
-	private int NextAllowedSoundTime;
+	private int NextAllowedSoundFrame;
 	private SoundEffectClip lastPlayedSound;
 
 	private bool isMute;
@@ -64,7 +64,7 @@ public class SoundEffectMgr : ManagerBase<SoundEffectMgr> {
 		}
 		// Within 3 frames of the last play, only a clip with strictly higher priority gets
 		// through; equal priority is dropped.
-		if(Time.frameCount >= NextAllowedSoundTime){
+		if(Time.frameCount >= NextAllowedSoundFrame){
 			isPlay = true;
 		}else if(lastPlayedSound.priority < data.priority){
 			isPlay = true;
@@ -72,7 +72,7 @@ public class SoundEffectMgr : ManagerBase<SoundEffectMgr> {
 
 		if(isPlay){
 			// Any sound that plays, including a priority override, restarts the 3-frame window.
-			NextAllowedSoundTime = Time.frameCount + SoundIntervalFrame;
+			NextAllowedSoundFrame = Time.frameCount + SoundIntervalFrame;
 			lastPlayedSound = data;
 			mainAudio.PlayOneShot(data.audioClip);
 		}

@@ -52,7 +52,7 @@ public class StageMgr : ManagerBase<StageMgr> {
 			initHumanSpawnPos();
 		}
 		if(enemyCarSpawnPoss == null){
-			initEnemyCar();
+			initEnemyCarSpawnPos();
 		}
 		SpawnAllHuman();
 		SpawnAllCar();
@@ -94,7 +94,7 @@ public class StageMgr : ManagerBase<StageMgr> {
 			initHumanSpawnPos();
 		}
 		if(enemyCarSpawnPoss == null){
-			initEnemyCar();
+			initEnemyCarSpawnPos();
 		}
 		SpawnAllHuman();
 		SpawnAllCar();
@@ -270,7 +270,7 @@ public class StageMgr : ManagerBase<StageMgr> {
 		}
 	}
 
-	private void initEnemyCar(){
+	private void initEnemyCarSpawnPos(){
 		enemyCarSpawnPoss = FindObjectsOfType<EnemyCarSpawnData>();
 	}
 
@@ -435,7 +435,7 @@ public class StageMgr : ManagerBase<StageMgr> {
 		}
 		enemyCarSpawnPoss = null;
 		if(enemyCarSpawnPoss == null){
-			initEnemyCar();
+			initEnemyCarSpawnPos();
 		}
 		SpawnAllHuman();
 		SpawnAllCar();

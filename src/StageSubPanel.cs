@@ -49,7 +49,7 @@ public class StageSubPanel : SubPanelBase {
     private void initStageItem() {
 
 
-        var key = 0;
+        var dispIndex = 0;
 
         //テーブル参照
         for (int i = 0; i < GarekiMgr.Instance.GetStageGarekiCountsCount(); i++) {
@@ -62,11 +62,11 @@ public class StageSubPanel : SubPanelBase {
             info.LockState = this.CheckStageLockState(i);
 
             info.Index = i;
-            info.DispIndex = key;
+            info.DispIndex = dispIndex;
 
             this.AddStageItem(info);
 
-            key++;
+            dispIndex++;
         }
 
     }
