@@ -61,7 +61,7 @@ public class DriverSubPanel : SubPanelBase
 
     private void AddItemToPicker(Picker.PickerScrollRect scrollRect, Picker.PickerLayoutGroup layoutGroup, PlayerParamInfo info, int index)
     {
-        var item = GameObject.Instantiate(this.ItemPrefab) as PlayerParamItem;
+        var item = GameObject.Instantiate(this.ItemPrefab);
         info.Index = index;
         item.SetInfo(info);
 

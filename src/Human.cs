@@ -189,7 +189,7 @@ public class Human : MonoBehaviour
 					
 					// Picks one of idle variants 1 to 4; the upper bound of Range is exclusive.
 					int randomIdle = UnityEngine.Random.Range(1, 5);
-					animator.SetInteger("IdleOrWalk", (int)randomIdle);
+					animator.SetInteger("IdleOrWalk", randomIdle);
 				}
 				break;
 		}

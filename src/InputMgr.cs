@@ -118,10 +118,10 @@ public class InputMgr : ManagerBase<InputMgr> {
                     SingletonMonoBehaviour<GameMgr>.Instance.OnInitGame();
                     break;
                 case GameState.Result:
-                    var s = SingletonMonoBehaviour<GUIManagerEx>.Instance.GetPanel<ResultPanel>().GetCurrentSubPanel();
+                    var currentSubPanel = SingletonMonoBehaviour<GUIManagerEx>.Instance.GetPanel<ResultPanel>().GetCurrentSubPanel();
                     // From Result, confirm goes back to the title only on the Main sub-panel, so
                     // confirming on any other sub-panel has no effect.
-                    if (s== ResultSubPanelEnum.Main)
+                    if (currentSubPanel == ResultSubPanelEnum.Main)
                     {
                         SingletonMonoBehaviour<GameMgr>.Instance.OnInitTitle();
                         break;

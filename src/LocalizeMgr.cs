@@ -85,7 +85,7 @@ public class LocalizeMgr : ManagerBase<LocalizeMgr> {
 
             // Enum.Parse throws on a KEY that is not in LocalizeKey, and Add throws if the same
             // key appears twice.
-            LocalizeKey key = (LocalizeKey)(int)System.Enum.Parse(typeof(LocalizeKey), param.KEY);
+            LocalizeKey key = (LocalizeKey)System.Enum.Parse(typeof(LocalizeKey), param.KEY);
 
             languageDic.Add(key, tStringList.ToArray());
         }
@@ -147,7 +147,7 @@ public class LocalizeMgr : ManagerBase<LocalizeMgr> {
     public string GetWord(string keyStr)
     {
         // Enum.Parse throws on an unknown name before the dictionary lookup can log the error.
-        return GetWord((LocalizeKey)(int)System.Enum.Parse(typeof(LocalizeKey), keyStr));
+        return GetWord((LocalizeKey)System.Enum.Parse(typeof(LocalizeKey), keyStr));
     }
 
     public Font GetFont()

@@ -330,8 +330,7 @@ public class Player : MonoBehaviour
 		float invMaxSpeed = 1.0f / maxSpeed;
 		// The clamp keeps the divisor at least 1, so power never exceeds forwardPower; reversing
 		// gets full power.
-		float power = basePower / Mathf.Clamp (forwardSpeed * invMaxSpeed, 1, 100);
-		return power;
+		return basePower / Mathf.Clamp (forwardSpeed * invMaxSpeed, 1, 100);
 	}
 
 	//=============================================================
@@ -501,8 +500,7 @@ public class Player : MonoBehaviour
 	protected Vector3 getRelativeVelocity ()
 	{
 		Vector3 velocity = rigid.velocity;
-		Vector3 local	= transform.InverseTransformVector (velocity);
-		return local;
+		return transform.InverseTransformVector (velocity);
 	}
 
 	//=============================================================
@@ -938,11 +936,10 @@ public class Player : MonoBehaviour
 		// Height is measured from the stage ground top, not from the ground under the bike.
 		float groundYPos = StageMgr.Instance.GetGroundTopPosY ();
 		bool isOnGround = isGrounded ();
-		bool isFal = true;
 		float posY = (rigid.transform.position.y - groundYPos);
 		bool isPosHeight = posY >= jumpAllowPosY;
 
-		if (!isOnGround && isFal && isPosHeight)
+		if (!isOnGround && isPosHeight)
 		{
 			if (!isCurrentJump)
 			{

@@ -88,14 +88,14 @@ public class PlayerHuman : MonoBehaviour
 		{
 			// Joints are created at runtime, so Init must run once; calling it again adds
 			// duplicate joints.
-			FixedJoint joint = obj.AddComponent<FixedJoint>() as FixedJoint;
+			FixedJoint joint = obj.AddComponent<FixedJoint>();
 			joint.connectedBody = bikeRigid;
 			handFixedJoints.Add (joint);
 		}
 
 		foreach(GameObject obj in hingeJointObjects)
 		{
-			HingeJoint joint = obj.AddComponent<HingeJoint>() as HingeJoint;
+			HingeJoint joint = obj.AddComponent<HingeJoint>();
 			joint.connectedBody = bikeRigid;
 			handHingeJoints.Add (joint);
 		}

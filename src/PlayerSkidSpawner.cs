@@ -18,7 +18,7 @@ public class PlayerSkidSpawner : MonoBehaviour
 	{
 		// Each drift gets a new trail parented to the spawner so it follows the wheel until
 		// EndSkid.
-		currentSkid = Instantiate (trailPrefab, transform.position, transform.rotation) as PlayerSkid;
+		currentSkid = Instantiate (trailPrefab, transform.position, transform.rotation);
 		currentSkid.transform.parent = transform;
 		skidAudio.Play ();
 	}

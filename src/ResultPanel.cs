@@ -120,8 +120,7 @@ public class ResultPanel : GUIPanel
 
     public void CloseSubPanel(int index)
     {
-        SubPanelBase subPanel = subPanels[index];
-        subPanel.OnClose();
+        subPanels[index].OnClose();
     }
 
     public ResultSubPanelEnum GetCurrentSubPanel()

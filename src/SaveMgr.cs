@@ -174,7 +174,7 @@ public class SaveMgr : ManagerBase<SaveMgr>
             CombPathedDistanceSumKey = "PathedDistanceSum_Stage" + SingletonMonoBehaviour<DataBaseMgr>.Instance.GetStageNum();
             Debug.Log("Save CombPathedDistanceSumKey:" + CombPathedDistanceSumKey);
 
-            settingSave.Save("" + CombPathedDistanceSumKey, num);
+            settingSave.Save(CombPathedDistanceSumKey, num);
         }
     }
     //ロードする
@@ -189,7 +189,7 @@ public class SaveMgr : ManagerBase<SaveMgr>
         {
             CombPathedDistanceSumKey = "PathedDistanceSum_Stage" + SingletonMonoBehaviour<DataBaseMgr>.Instance.GetStageNum();
             Debug.Log("Load CombPathedDistanceSumKey:" + CombPathedDistanceSumKey);
-            return settingSave.Load("" + CombPathedDistanceSumKey, PathedDistanceSumDefaultValue);
+            return settingSave.Load(CombPathedDistanceSumKey, PathedDistanceSumDefaultValue);
 
         }
     }
@@ -207,7 +207,7 @@ public class SaveMgr : ManagerBase<SaveMgr>
         {
             CombPathedDistanceSumKey = "PathedDistanceSum_Stage" + num;
             Debug.Log("Load CombPathedDistanceSumKey:" + CombPathedDistanceSumKey);
-            return settingSave.Load("" + CombPathedDistanceSumKey, PathedDistanceSumDefaultValue);
+            return settingSave.Load(CombPathedDistanceSumKey, PathedDistanceSumDefaultValue);
 
         }
     }

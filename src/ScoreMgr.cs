@@ -227,8 +227,7 @@ public class ScoreMgr : ManagerBase<ScoreMgr>
 
     public float GetBestScore()
     {
-        var nowBestScore = SingletonMonoBehaviour<SaveMgr>.Instance.LoadBestScore();
-        return nowBestScore;
+        return SingletonMonoBehaviour<SaveMgr>.Instance.LoadBestScore();
     }
 
 

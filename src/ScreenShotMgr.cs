@@ -38,8 +38,8 @@ public class ScreenShotMgr : ManagerBase<ScreenShotMgr>
 		// Capture waits until the frame has finished rendering, so ReadPixels reads the full
 		// screen.
 		yield return new WaitForEndOfFrame();
-		latestTakeTexture = new Texture2D((int)Screen.width, (int)Screen.height, TextureFormat.RGB24, false);
-		latestTakeTexture.ReadPixels(new Rect(0, 0, (int)Screen.width, (int)Screen.height), 0, 0);
+		latestTakeTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+		latestTakeTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 		latestTakeTexture.Apply();
 
 		byte[] bytes = latestTakeTexture.EncodeToPNG();

@@ -78,9 +78,7 @@ public class StageSubPanel : SubPanelBase {
     }
 
     private StageLockState CheckStageLockState(int index) {
-        bool flg = StageMgr.Instance.GetStageUnlock(index);
-
-        if (flg) {
+        if (StageMgr.Instance.GetStageUnlock(index)) {
             return StageLockState.Unlock;
         }
 
@@ -91,8 +89,7 @@ public class StageSubPanel : SubPanelBase {
         Debug.Log("ScrollStage#Start");
 
         for (int i = 0; i < this.StageLayoutGroup.transform.childCount; i++) {
-            var indexTemp = this.StageLayoutGroup.transform.GetChild(i);
-            var child = indexTemp.GetComponent<StageItem>();
+            var child = this.StageLayoutGroup.transform.GetChild(i).GetComponent<StageItem>();
 
             Debug.Log(child.GetStageNum());
             if (child.GetStageNum() == index) {
@@ -154,7 +151,7 @@ public class StageSubPanel : SubPanelBase {
 
     private void AddItemToPicker(Picker.PickerScrollRect scrollRect, Picker.PickerLayoutGroup layoutGroup, StageParamInfo info) {
         // まず、PickerItemを作って
-        var go = GameObject.Instantiate(this.StageItemPrefab) as StageItem;
+        var go = GameObject.Instantiate(this.StageItemPrefab);
         go.SetInfo(info);
         var pickerItem = go.GetComponent<Picker.PickerItem>();
 
@@ -221,8 +218,7 @@ public class StageSubPanel : SubPanelBase {
     private void OnUnLockStage(int index) {
         if (this.initialized == true) {
             for (int i = 0; i < this.StageLayoutGroup.transform.childCount; i++) {
-                var indexTemp = this.StageLayoutGroup.transform.GetChild(i);
-                var child = indexTemp.GetComponent<StageItem>();
+                var child = this.StageLayoutGroup.transform.GetChild(i).GetComponent<StageItem>();
 
                 if (child.StageInfo.Index == index) {
                     child.StageInfo.LockState = StageLockState.Unlock;
@@ -238,8 +234,7 @@ public class StageSubPanel : SubPanelBase {
         int index = SaveMgr.Instance.LoadLastUsedPlayStage();
 
         for (int i = 0; i < this.StageLayoutGroup.transform.childCount; i++) {
-            var indexTemp = this.StageLayoutGroup.transform.GetChild(i);
-            var child = indexTemp.GetComponent<StageItem>();
+            var child = this.StageLayoutGroup.transform.GetChild(i).GetComponent<StageItem>();
 
             if (child.StageInfo.Index == index) {
 

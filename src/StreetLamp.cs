@@ -28,10 +28,9 @@ public class StreetLamp : StageObjectBase
 
 		if( player != null)
 		{
-			var isDrifting = player.IsDrifting();
 			// Drifting into the lamp knocks it loose; a straight hit leaves it fixed and counts as
 			// the player being hit.
-			if( isDrifting)
+			if( player.IsDrifting())
 			{
 				rigid.isKinematic = false;
 				player.SetDriftImpact();

@@ -133,8 +133,7 @@ public class TitlePanel : GUIPanel {
 
 		SingletonMonoBehaviour<GarekiMgr>.Instance.LoadAllStageGarekiInformation();
 
-		SubPanelBase subPanel2 = subPanels[(int)SubPanelEmum.Main];
-		subPanel2.OnOpen();
+		subPanels[(int)SubPanelEmum.Main].OnOpen();
 	}
 
 	public SubPanelBase GetSubPanel(SubPanelEmum subPanelType) {
@@ -165,8 +164,7 @@ public class TitlePanel : GUIPanel {
 		subPanels[id].OnClose();
 		subPanels[id].gameObject.SetActive(false);
 
-		SubPanelBase subPanel = subPanels[(int)SubPanelEmum.Main];
-		subPanel.OnOpen();
+		subPanels[(int)SubPanelEmum.Main].OnOpen();
 
 		OnClickSound();
 	}
@@ -192,7 +190,6 @@ public class TitlePanel : GUIPanel {
 		subPanels[(int)SubPanelEmum.Fade].OnClose();
 		subPanels[(int)SubPanelEmum.Fade].gameObject.SetActive(false);
 
-		SubPanelBase subPanel = subPanels[FadeBeforePanelIndex];
-		subPanel.OnOpen();
+		subPanels[FadeBeforePanelIndex].OnOpen();
 	}
 }

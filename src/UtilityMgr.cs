@@ -9,16 +9,12 @@ public class UtilityMgr : ManagerBase<UtilityMgr>
 
     public void NavigateReviewPage()
     {
-        string value = string.Empty;
-        value = "market://details?id=jp.co.dalsavio.DSS1";
-        Application.OpenURL(value);
+        Application.OpenURL(StoreURLAndroid);
     }
 
     public string GetStoreURL()
     {
-        string result = string.Empty;
-        result = "https://play.google.com/store/apps/details?id=jp.co.dalsavio.DSS1";
-        return result;
+        return "https://play.google.com/store/apps/details?id=jp.co.dalsavio.DSS1";
     }
 
     public void NavigateEveryplayPage()
@@ -29,7 +25,7 @@ public class UtilityMgr : ManagerBase<UtilityMgr>
     public string GetSNSURL()
     {
         // Both store links are joined by one space into a single string for sharing.
-        return "market://details?id=jp.co.dalsavio.DSS1 https://itunes.apple.com/us/app/tuo-zou-bingshimyureta/id989061254?l=ja&ls=1&mt=8";
+        return StoreURLAndroid + " " + StoreURLiOS;
     }
 
     protected override void EndResult()
