@@ -10,9 +10,6 @@ public class Player : MonoBehaviour
 	private const float	DriftSmokeEmissionRateMax = 80.0f;
 	private const float	DriftSmokeEmissionRateAdd = 50.0f;
 	private const float	DriftSmokeEmissionRateSub = 80.0f;
-    /// <summary>
-    /// Also reused as the stabilize ratio while drifting and as the base engine pitch.
-    /// </summary>
     private const float DriftingPedalPosX = 0.3f;
 	private const float DriftEndSlipLerpTime = 2.2f;	//ドリフトのスリップが収まるまでの時間
 	private const float	DriftEndStabilizeTime = 1.0f;	//ドリフト終了後の、安定化の持続時間
@@ -395,7 +392,7 @@ public class Player : MonoBehaviour
 		// lean.
 		if (!leftOrRightKey && isDrifting)
 		{
-			currentStabilizeRatio = DriftingPedalPosX;
+			currentStabilizeRatio = 0.3f;
 		}
 		else if (Time.time <= driftEndTime + DriftEndStabilizeTime)
 		{
@@ -454,7 +451,7 @@ public class Player : MonoBehaviour
 		if (leftPedal && rightPedal)
 		{
 			Vector3 lPos = leftPedal.transform.localPosition;
-			lPos.x = -0.3f;
+			lPos.x = -DriftingPedalPosX;
 			leftPedal.transform.localPosition = lPos;
 
 			Vector3 rPos = rightPedal.transform.localPosition;
@@ -633,7 +630,7 @@ public class Player : MonoBehaviour
 			float rate = rearWheelSlipSmoke.emissionRate;
 
 			// Smoke builds at 50/s while drifting and fades at 80/s otherwise, clamped to 0..80.
-			rate += isDrifting ? Time.deltaTime * DriftSmokeEmissionRateAdd : -Time.deltaTime * DriftSmokeEmissionRateMax;
+			rate += isDrifting ? Time.deltaTime * DriftSmokeEmissionRateAdd : -Time.deltaTime * DriftSmokeEmissionRateSub;
 			rearWheelSlipSmoke.emissionRate = Mathf.Clamp (rate, 0, DriftSmokeEmissionRateMax);
 		}
 	}
@@ -714,8 +711,8 @@ public class Player : MonoBehaviour
 		if (lastIsGroundCheckTime != Time.time)
 		{
 			// The radius is padded by 0.1 so the wheel counts as grounded slightly above the
-			// surface; boostStartDelay is reused here for that value.
-			Collider[] outList = Physics.OverlapSphere (RearWheel.transform.position, RearWheel.radius + boostStartDelay, WheelLayerMask.value);
+			// surface.
+			Collider[] outList = Physics.OverlapSphere (RearWheel.transform.position, RearWheel.radius + 0.1f, WheelLayerMask.value);
 			lastIsGroundCheckResult = outList.Length > 0;
 
 			lastIsGroundCheckTime = Time.time;
@@ -911,7 +908,7 @@ public class Player : MonoBehaviour
 		Vector3 dis = bikeLastPos - transform.position;
 		float speed = dis.magnitude;
 		// Pitch is 0.3 plus distance moved since the last checkEnd, plus 0.2 while drifting.
-		bikeAudio.pitch = DriftingPedalPosX + speed + (isDrifting ? 0.2f : 0.0f);
+		bikeAudio.pitch = 0.3f + speed + (isDrifting ? 0.2f : 0.0f);
 	}
 
 	//=============================================================

@@ -89,7 +89,7 @@ public class ResultPanel : GUIPanel
             subPanel.OnOpenParentPanel();
         }
 
-        OpenSubPanel(0);
+        OpenSubPanel((int)ResultSubPanelEnum.Main);
     }
 
     public SubPanelBase GetSubPanel(ResultSubPanelEnum type)
@@ -404,8 +404,8 @@ public class ResultPanel : GUIPanel
         SingletonMonoBehaviour<RewardMgr>.Instance.GetFreeGift();
 
         ((GatyaSubPanel)subPanels[(int)ResultSubPanelEnum.Gatya]).SetCurrentDirectionType(false);
-        this.CloseSubPanel(0);
-        this.OpenSubPanel(1);
+        this.CloseSubPanel((int)ResultSubPanelEnum.Main);
+        this.OpenSubPanel((int)ResultSubPanelEnum.Gatya);
     }
 
     [SerializeField]
@@ -426,7 +426,7 @@ public class ResultPanel : GUIPanel
 		
 		// Needs at least 1000 points. Below that, the shortfall is shown, so 750 points displays
 		// 250.
-		bool canGatya = currentLovePoint >= 1000;
+		bool canGatya = currentLovePoint >= RewardMgr.GatyaCost;
 		gatyaButton.interactable = canGatya;
 
         SingletonMonoBehaviour<LocalizeMgr>.Instance.SetFont(gatyaText);
@@ -437,7 +437,7 @@ public class ResultPanel : GUIPanel
 		}
 		else
 		{
-			int dif = 1000 - currentLovePoint;
+			int dif = RewardMgr.GatyaCost - currentLovePoint;
             
 			string key = SingletonMonoBehaviour<LocalizeMgr>.Instance.GetWord(DSSLocalize.LocalizeKey.RESULT_SR_GIFT_REMAIN);
             key = string.Format(key, dif);
@@ -463,8 +463,8 @@ public class ResultPanel : GUIPanel
 		SetLovePoint(SingletonMonoBehaviour<ScoreMgr>.Instance.CurrentLovePoint, 0);
 
         ((GatyaSubPanel)subPanels[(int)ResultSubPanelEnum.Gatya]).SetCurrentDirectionType(true);
-        this.CloseSubPanel(0);
-        this.OpenSubPanel(1);
+        this.CloseSubPanel((int)ResultSubPanelEnum.Main);
+        this.OpenSubPanel((int)ResultSubPanelEnum.Gatya);
     }
     
     public void OnPressBackTitle()
@@ -530,7 +530,7 @@ public class ResultPanel : GUIPanel
             // Each pause must be matched by a ResumeResultDirection, which OnPressReviewButton
             // makes when the prompt closes.
             PauseResultDirection();
-            this.OpenSubPanel(3);
+            this.OpenSubPanel((int)ResultSubPanelEnum.Review);
         }
     }
 
@@ -548,7 +548,7 @@ public class ResultPanel : GUIPanel
         }
         
         ResumeResultDirection();
-        this.CloseSubPanel(3);
+        this.CloseSubPanel((int)ResultSubPanelEnum.Review);
     }
 
     private bool checkShowReview()
