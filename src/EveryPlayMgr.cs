@@ -7,9 +7,6 @@ using System.Collections;
 /// </summary>
 public class EveryPlayMgr : ManagerBase<EveryPlayMgr>
 {
-    /// <summary>
-    /// Unused by the code shown in this file.
-    /// </summary>
     public  const float GameStartRemainTime = 0.5f;
     public  const float ResultRecordingRemainTime = 1f;
 
