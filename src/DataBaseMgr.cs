@@ -134,7 +134,7 @@ public class DataBaseMgr : ManagerBase<DataBaseMgr>
         if (LP >= SingletonMonoBehaviour<RewardMgr>.Instance.GetStagePrice(num) )
         {
 			SingletonMonoBehaviour<GUIManagerEx>.Instance.GetPanel<TitlePanel>().GetSubPanel(TitlePanel.SubPanelEmum.StageSelect).GetComponent<StageSubPanel>().OpenStage(num);
-            SingletonMonoBehaviour<RewardMgr>.Instance.OnPushStageButtom(num);
+            SingletonMonoBehaviour<RewardMgr>.Instance.OnPushStageButton(num);
         }
     }
 

@@ -89,7 +89,7 @@ public class DebugPanel : GUIPanel
 
     public void OnPressMove1000m()
     {
-        SingletonMonoBehaviour<PlayerMgr>.Instance.DEBUG_FoceMovePlayer(1000);
+        SingletonMonoBehaviour<PlayerMgr>.Instance.DEBUG_ForceMovePlayer(1000);
     }
 
     public void OnPressPathedDistance5000()

@@ -40,7 +40,7 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
     {
         SetState(GameState.InGame);
     }
-    public void OnInitReult()
+    public void OnInitResult()
     {
         SingletonMonoBehaviour<ScreenShotMgr>.Instance.TakeAndSetScreenShot();
         StartCoroutine(coroutineLateOnInitResult());

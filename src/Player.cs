@@ -692,7 +692,7 @@ public class Player : MonoBehaviour
 	//=============================================================
 	private void endInGame ()
 	{
-		GameMgr.Instance.OnInitReult ();
+		GameMgr.Instance.OnInitResult ();
 	}
 	#endregion
 

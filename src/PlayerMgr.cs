@@ -119,7 +119,7 @@ public class PlayerMgr : ManagerBase<PlayerMgr>
         isGiveup = true;
         // Off, so its own end check cannot end the run a second time.
         player.enabled = false;
-        SingletonMonoBehaviour<GameMgr>.Instance.OnInitReult();
+        SingletonMonoBehaviour<GameMgr>.Instance.OnInitResult();
     }
 
     public bool IsCurrentGiveup()
@@ -182,7 +182,7 @@ public class PlayerMgr : ManagerBase<PlayerMgr>
         return index == 0 || SingletonMonoBehaviour<SaveMgr>.Instance.LoadDriverUnlock(index);
     }
 
-    public void DEBUG_FoceMovePlayer(float distance)
+    public void DEBUG_ForceMovePlayer(float distance)
     {
         Vector3 move = player.transform.forward * distance;
         player.transform.position += move;

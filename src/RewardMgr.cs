@@ -232,7 +232,7 @@ public class RewardMgr : ManagerBase<RewardMgr>
     }
 
     // ステージ購入ボタンを押した時の機能
-    public void OnPushStageButtom(int num)
+    public void OnPushStageButton(int num)
     {
         // Same rule: the price is deducted without a balance check.
         SingletonMonoBehaviour<ScoreMgr>.Instance.PayLovePoint(StagePrices[num]);

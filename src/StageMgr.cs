@@ -400,11 +400,11 @@ public class StageMgr : ManagerBase<StageMgr> {
 		return groundTopPosY;
 	}
 
-	public Sprite GetStageThumnail(int index){
+	public Sprite GetStageThumbnail(int index){
 		return StageThumnails[index];
 	}
 
-	public Sprite GetStageLockThumnail(int index){
+	public Sprite GetStageLockThumbnail(int index){
 		return StageLockThumnails[index];
 	}
 

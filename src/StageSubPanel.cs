@@ -57,8 +57,8 @@ public class StageSubPanel : SubPanelBase {
             var info = new StageParamInfo();
 
             info.Name = GarekiMgr.Instance.GetStageName(i);
-            info.Sprite = StageMgr.Instance.GetStageThumnail(i);
-            info.LockedSprite = StageMgr.Instance.GetStageLockThumnail(i);
+            info.Sprite = StageMgr.Instance.GetStageThumbnail(i);
+            info.LockedSprite = StageMgr.Instance.GetStageLockThumbnail(i);
             info.LockState = this.CheckStageLockState(i);
 
             info.Index = i;
