@@ -106,7 +106,7 @@ public class Heli : StageObjectBase
 
 		float distance = diff.x * diff.x + diff.z * diff.z;
 
-		float next = targetYRangeAngleSpeed;
+		float next = 10f;
 
 		if (Time.time >= chaseEndTime)
 		{
@@ -137,14 +137,13 @@ public class Heli : StageObjectBase
 	/// </summary>
 	private float calcPower(Vector3 targetPos)
 	{
-		float next = targetYRangeAngleSpeed;
+		float next = 10f;
 
 		float distance = Vector3.Distance(transform.position, targetPos);
 
 		if (Time.time >= chaseEndTime)
 		{
-			// Reuses the 30 value of ChaseDuration as the leaving speed.
-			next = ChaseDuration;
+			next = 30f;
 		}
 		else if (distance >= 70)
 		{

@@ -83,10 +83,6 @@ public class InputMgr : ManagerBase<InputMgr> {
     private void UpdateKeysPC(){
 		
 		//キー、及びボタン入力状態取得
-		bool mouse = Input.GetMouseButton (0);
-		
-		Vector3 mousePosition = Input.mousePosition;
-
 		Vector2 axis = new Vector2 (Input.GetAxisRaw ("Horizontal"), Input.GetAxisRaw ("Vertical"));
 		
 		// A key or a negative raw horizontal axis both count as Left, so keyboard and controller

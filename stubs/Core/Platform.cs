@@ -93,7 +93,6 @@ namespace UnityEngine
     public static class Input
     {
         static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), last = new HashSet<KeyCode>();
-        public static Vector3 mousePosition;
 
         internal static void Reset()
         {
@@ -116,7 +115,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetMouseButton(int button) { return false; }
         public static bool GetButtonDown(string name) { return false; }
         public static float GetAxisRaw(string name) { return 0f; }
     }
