@@ -41,12 +41,6 @@ public class AchieveMgr : ManagerBase<AchieveMgr>
     private readonly float[] counts = new float[table.Length];
     private readonly List<AchieveUnlockData> currentUnlock = new List<AchieveUnlockData>();
 
-    protected override void InitTitle()
-    {
-        base.InitTitle();
-        loadCounts();
-    }
-
     protected override void InitInGame()
     {
         base.InitInGame();

@@ -20,12 +20,17 @@ public class RocketPlayer : Player {
 		base.FixedUpdate();
 		if (isGatyaMode) return;
 
-		// The booster goes off once the run is over, even while the key is still held.
-		if(SingletonMonoBehaviour<GameMgr>.Instance.state != GameState.InGame) { SetRocketBooster(false); return; }
+		if(SingletonMonoBehaviour<GameMgr>.Instance.state != GameState.InGame) return;
 		
 		bool press = SingletonMonoBehaviour<InputMgr>.Instance.GetKey(InputKey.Drift) && isGrounded() && IsBikeControllable();
 		
 		SetRocketBooster(press);
+	}
+
+	// The booster goes off once the run is over, even while the key is still held.
+	public override void OnEndInGame(){
+		base.OnEndInGame();
+		SetRocketBooster(false);
 	}
 
 	private void SetRocketBooster(bool isSet){
