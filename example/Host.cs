@@ -1,6 +1,5 @@
 // The host: boots the game on the stand-in engine and carries out typed commands.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;

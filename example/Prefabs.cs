@@ -107,7 +107,7 @@ public static class Prefabs
         return c;
     }
 
-    public static Rigidbody Body(GameObject g, float mass, float drag = 0.2f, bool kinematic = false)
+    public static Rigidbody Body(GameObject g, float mass, float drag, bool kinematic = false)
     {
         Rigidbody r = g.AddComponent<Rigidbody>();
         r.mass = mass;

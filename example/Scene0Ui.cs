@@ -73,7 +73,7 @@ public static partial class Scene0
     {
         NumericToImageUGUI num = Add<NumericToImageUGUI>(parent, name);
         var images = new Image[count];
-        for (int i = 0; i < count; i++) images[i] = B.Image(num.transform, "Digit" + i);
+        for (int i = 0; i < count; i++) images[i] = Add<Image>(num.transform, "Digit" + i);
         B.Set(num, "digitImages", images);
         B.Set(num, "numberSprites", digits);
         return num;
@@ -161,7 +161,7 @@ public static partial class Scene0
         FadeSubPanel fade = Add<FadeSubPanel>(t, "FadeSubPanel");
         subs[(int)Sub.Fade] = fade;
         B.Text(fade.transform, "FadeText", "Loading");
-        Image gauge = B.Image(fade.transform, "FadeGauge");
+        Image gauge = Add<Image>(fade.transform, "FadeGauge");
         gauge.fillAmount = 0f;
         B.Set(fade, "gauge", gauge);
 
@@ -193,7 +193,7 @@ public static partial class Scene0
         B.Set(serial, "serialIDInput", Add<InputField>(s, "SerialInput"));
         Btn(s, "SerialSendButton", serial.OnPressSendButton, "Send");
         Btn(s, "SerialBackButton", serial.CloseSelf, "Back");
-        GameObject dialog = B.Image(s, "SerialDialog").gameObject;
+        GameObject dialog = Add<Image>(s, "SerialDialog").gameObject;
         B.Set(serial, "Dialog", dialog);
         B.Set(serial, "DialogText", B.Text(dialog.transform, "SerialDialogText"));
         Btn(dialog.transform, "SerialDialogOKButton", serial.OnPressDialogOKButton, "OK");
@@ -220,16 +220,16 @@ public static partial class Scene0
         GameObject card = UiPrefab("PlayerCard", new[] { typeof(Image), typeof(PickerItem), typeof(PlayerParamItem) }, go =>
         {
             PlayerParamItem item = go.GetComponent<PlayerParamItem>();
-            B.Set(item, "thumbnail", B.Image(go.transform, "Thumbnail"));
+            B.Set(item, "thumbnail", Add<Image>(go.transform, "Thumbnail"));
             B.Set(item, "nameText", B.Text(go.transform, "CardName"));
             foreach (string light in new[] { "speedLight", "handlingLight", "ridingLight" })
             {
                 ParamRedLight lights = Add<ParamRedLight>(go.transform, light);
                 lights.Lights = new GameObject[5];
-                for (int i = 0; i < 5; i++) lights.Lights[i] = B.Image(lights.transform, "Light" + i).gameObject;
+                for (int i = 0; i < 5; i++) lights.Lights[i] = Add<Image>(lights.transform, "Light" + i).gameObject;
                 B.Set(item, light, lights);
             }
-            B.Set(item, "flashImage", B.Image(go.transform, "Flash"));
+            B.Set(item, "flashImage", Add<Image>(go.transform, "Flash"));
             B.Set(item, "flashAlphaCurve", FlashCurve());
         });
         B.Set(driver, "ItemPrefab", card.GetComponent<PlayerParamItem>());
@@ -250,7 +250,7 @@ public static partial class Scene0
     // An overlay image with a word on it, so the printed screen shows the button's state.
     static Image StateImage(Transform parent, string name, string word)
     {
-        Image image = B.Image(parent, name);
+        Image image = Add<Image>(parent, name);
         B.Text(image.transform, name + "Text", word);
         return image;
     }
@@ -264,13 +264,13 @@ public static partial class Scene0
         GameObject item = UiPrefab("StageItem", new[] { typeof(Image), typeof(PickerItem), typeof(StageItem) }, go =>
         {
             StageItem si = go.GetComponent<StageItem>();
-            B.Set(si, "Thumbnail", B.Image(go.transform, "Thumbnail"));
-            B.Set(si, "flashImage", B.Image(go.transform, "Flash"));
+            B.Set(si, "Thumbnail", Add<Image>(go.transform, "Thumbnail"));
+            B.Set(si, "flashImage", Add<Image>(go.transform, "Flash"));
             B.Set(si, "flashAlphaCurve", FlashCurve());
         });
         B.Set(stage, "StageItemPrefab", item.GetComponent<StageItem>());
         B.Set(stage, "StageNameText", B.Text(s, "StageNameText"));
-        Image gauge = B.Image(s, "StageGauge");
+        Image gauge = Add<Image>(s, "StageGauge");
         gauge.fillAmount = 0f;
         B.Set(stage, "Gauge", gauge);
         B.Set(stage, "CompleteText", Word(s, "CompleteText", LocalizeKey.STAGE_COMPLETE).gameObject);
@@ -292,7 +292,7 @@ public static partial class Scene0
         B.Set(game, "distanceImageNum", Number(t, "GameDistance", 7));
         B.Set(game, "bestScoreText", Number(t, "GameBestScore", 7));
         B.Set(game, "lovePointText", Number(t, "GameLovePoint", 6));
-        B.Set(game, "SpeedNeedle", B.Image(t, "SpeedNeedle").gameObject);
+        B.Set(game, "SpeedNeedle", Add<Image>(t, "SpeedNeedle").gameObject);
         GameObject pad = B.Ui("VirtualPad", t);
         B.Hold(pad.transform, "LeftControl", game.LeftButtonDown, game.LeftButtonUp);
         B.Hold(pad.transform, "RightControl", game.RightButtonDown, game.RightButtonUp);
@@ -300,11 +300,11 @@ public static partial class Scene0
         B.Set(game, "VirtualPad", pad);
         foreach (string arrow in new[] { "leftArrow", "rightArrow" })
         {
-            GameObject a = B.Image(pad.transform, arrow).gameObject;
+            GameObject a = Add<Image>(pad.transform, arrow).gameObject;
             a.SetActive(false);
             B.Set(game, arrow, a);
         }
-        GameObject find = B.Image(t, "FindQuery").gameObject;
+        GameObject find = Add<Image>(t, "FindQuery").gameObject;
         find.SetActive(false);
         B.Set(game, "findQuery", find);
         B.Set(game, "achieveTextPrefab", achieveText);
@@ -334,7 +334,7 @@ public static partial class Scene0
         B.Set(result, "bestDistanceText", Number(t, "ResultBestDistance", 7));
         B.Set(result, "lovePointText", Number(t, "ResultLovePoint", 6));
         B.Set(result, "garekiRemainText", Number(t, "GarekiRemain", 7));
-        B.Set(result, "letterBox", new[] { B.Image(t, "LetterBoxTop").gameObject, B.Image(t, "LetterBoxBottom").gameObject });
+        B.Set(result, "letterBox", new[] { Add<Image>(t, "LetterBoxTop").gameObject, Add<Image>(t, "LetterBoxBottom").gameObject });
         B.Set(result, "centeringIimages", new[] { B.Ui("CenteringImages", t) });
         RectTransform shot = Area(t, "ScreenShotParent");
         shot.sizeDelta = new Vector2(300, 300);
@@ -348,7 +348,7 @@ public static partial class Scene0
         GameObject heart = UiPrefab("LovePointAnimItem", new[] { typeof(ResultLovePointAnimItem) }, go =>
         {
             var images = new Image[3];
-            for (int i = 0; i < images.Length; i++) images[i] = B.Image(go.transform, "Heart" + i);
+            for (int i = 0; i < images.Length; i++) images[i] = Add<Image>(go.transform, "Heart" + i);
             B.Set(go.GetComponent<ResultLovePointAnimItem>(), "images", images);
         });
         B.Set(result, "lovePointPrefab", heart.GetComponent<ResultLovePointAnimItem>());

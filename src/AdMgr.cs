@@ -1,4 +1,3 @@
-using UnityEngine;
 using UnityEngine.Advertisements;
 using System;
 
