@@ -20,7 +20,7 @@ namespace UnityEngine
             oneShotLeft = 0f;
         }
 
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+        public void PlayOneShot(AudioClip clip)
         {
             if (clip != null)
             {

@@ -1,17 +1,15 @@
 // Stand-in for UnityEngine's Component, Behaviour and MonoBehaviour: lifecycle flags and coroutines.
-using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Component : Object
     {
-        [NonSerialized] internal GameObject go;
+        internal GameObject go;
 
         public GameObject gameObject { get { return go; } internal set { go = value; } }
         public Transform transform { get { return go.transform; } }
-        public override string name { get { return go.name; } set { go.name = value; } }
+        public override string name { get { return go.name; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
@@ -22,14 +20,11 @@ namespace UnityEngine
 
         // Engine-side components: called once a frame after Update while active (and enabled).
         protected internal virtual void OnEngineFrame() { }
-
-        // Engine-side components: called when the component is destroyed.
-        protected internal virtual void OnEngineDestroy() { }
     }
 
     public class Behaviour : Component
     {
-        [NonSerialized] internal bool enabledSelf = true;
+        internal bool enabledSelf = true;
 
         public bool enabled
         {
@@ -47,9 +42,8 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        [NonSerialized] internal bool awoken;
-        [NonSerialized] internal bool started;
-        [NonSerialized] internal List<Coroutine> coroutines = new List<Coroutine>();
+        internal bool awoken;
+        internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -60,7 +54,6 @@ namespace UnityEngine
                 co.done = true;
                 return co;
             }
-            coroutines.Add(co);
             Engine.coroutines.Add(co);
             co.Step();
             return co;
@@ -68,8 +61,7 @@ namespace UnityEngine
 
         public void StopAllCoroutines()
         {
-            foreach (Coroutine co in coroutines) co.done = true;
-            coroutines.Clear();
+            foreach (Coroutine co in Engine.coroutines) if (co.owner == this) co.done = true;
         }
     }
 }

@@ -3,19 +3,17 @@ using System.Collections;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForFixedUpdate { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal int sceneIndex;
         public bool isDone { get; internal set; }
@@ -23,9 +21,9 @@ namespace UnityEngine
         public bool allowSceneActivation = true;
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
-        MonoBehaviour owner;
+        internal MonoBehaviour owner;
         IEnumerator routine;
         internal object wait;
         internal float resumeAt;
@@ -46,12 +44,11 @@ namespace UnityEngine
         internal void Step()
         {
             bool moved = false;
-            try { moved = !done && routine.MoveNext(); }
+            try { moved = routine.MoveNext(); }
             catch (System.Exception ex) { Debug.LogException(ex); }
             if (!moved)
             {
                 done = true;
-                owner.coroutines.Remove(this);
                 return;
             }
             wait = routine.Current;

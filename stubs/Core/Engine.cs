@@ -12,7 +12,7 @@ namespace UnityEngine
         internal static List<GameObject> world = new List<GameObject>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
-        static Dictionary<int, Action> scenes = new Dictionary<int, Action>();
+        internal static Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         static Dictionary<Type, int> order = new Dictionary<Type, int>();
         static int building;
         static bool assetMode;
@@ -26,8 +26,6 @@ namespace UnityEngine
         public static bool QuitRequested;
         public static event Action OnReset;
         public static event Action<string> Output;
-
-        public static int SceneCount { get { return scenes.Count; } }
 
         public static void Log(string line)
         {
@@ -189,8 +187,7 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Running()
         {
-            return world.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>()
-                .Where(m => m.awoken && m.enabledSelf && !m.destroyed)
+            return Active<MonoBehaviour>().Where(m => m.awoken && m.enabledSelf)
                 .OrderBy(OrderOf).ToList();
         }
 
@@ -245,7 +242,7 @@ namespace UnityEngine
             RunStarts();
             Call("Update");
             StepCoroutines(c => c.Ready());
-            foreach (Component c in world.Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList())
+            foreach (Component c in Active<Component>())
             {
                 if (!c.destroyed && (!(c is Behaviour b) || b.enabledSelf)) c.OnEngineFrame();
             }
@@ -331,7 +328,6 @@ namespace UnityEngine
                 if (mb.awoken && mb.enabledSelf && mb.gameObject.activeInHierarchy) Invoke(mb, "OnDisable", null);
                 if (mb.awoken) Invoke(mb, "OnDestroy", null);
             }
-            c.OnEngineDestroy();
             c.destroyed = true;
         }
     }

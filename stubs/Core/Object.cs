@@ -10,8 +10,8 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        [NonSerialized] internal int id = ++nextId;
-        [NonSerialized] internal bool destroyed;
+        internal int id = ++nextId;
+        internal bool destroyed;
         internal string objName = "";
 
         public virtual string name { get { return objName; } set { objName = value; } }
@@ -41,14 +41,11 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object obj)
         {
-            GameObject go = obj is Component c ? c.gameObject : obj as GameObject;
-            if (go != null) go.transform.root.gameObject.dontDestroy = true;
+            if (obj is GameObject go) go.dontDestroy = true;
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            if (typeof(GameObject).IsAssignableFrom(typeof(T)))
-                return Engine.world.Where(g => g.activeInHierarchy).Cast<T>().ToArray();
             return Engine.world.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
         }
 
@@ -104,7 +101,7 @@ namespace UnityEngine
 
         internal static IEnumerable<FieldInfo> CopiedFields(Type t)
         {
-            for (; t != null && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+            for (; t != null && t != typeof(Transform) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
             {
                 bool engine = t.Assembly == engineAssembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -118,8 +115,6 @@ namespace UnityEngine
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             if (from is Behaviour b) ((Behaviour)to).enabledSelf = b.enabledSelf;
-            if (from is RectTransform r) ((RectTransform)to).sizeDelta = r.sizeDelta;
-            if (from is Transform) return;
             foreach (FieldInfo f in CopiedFields(from.GetType())) f.SetValue(to, CopyValue(f.GetValue(from), map));
         }
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SystemLanguage { Japanese, English, Chinese, Vietnamese, Unknown }
+    public enum SystemLanguage { Japanese, English, Chinese, Vietnamese }
 
     public enum KeyCode { Return, Space, Backspace, A, D, LeftArrow, RightArrow }
 
@@ -60,7 +60,7 @@ namespace UnityEngine
         public static int targetFrameRate = -1;
         public static string persistentDataPath { get { return Engine.PersistentDataPath; } }
         public static SystemLanguage systemLanguage { get { return Engine.SystemLanguage; } }
-        public static int levelCount { get { return Engine.SceneCount; } }
+        public static int levelCount { get { return Engine.scenes.Count; } }
 
         public static void Quit()
         {

@@ -6,8 +6,8 @@ namespace UnityEngine
 {
     public class Transform : Component, IEnumerable
     {
-        [System.NonSerialized] internal Transform parentField;
-        [System.NonSerialized] internal List<Transform> children = new List<Transform>();
+        internal Transform parentField;
+        internal List<Transform> children = new List<Transform>();
         internal Vector3 localPos = Vector3.zero;
         internal Quaternion localRot = Quaternion.identity;
         internal Vector3 localScl = Vector3.one;

@@ -67,10 +67,10 @@ namespace UnityEngine
             return push;
         }
 
-        static int Depth(Joint j, int n = 0)
+        static int Depth(Joint j)
         {
             Joint up = j.connectedBody.GetComponent<Joint>();
-            return up != null && up != j && n < 8 && up.connectedBody != null ? 1 + Depth(up, n + 1) : 0;
+            return up != null && up.connectedBody != null ? 1 + Depth(up) : 0;
         }
 
         static int Depth(Transform t) { return t.parent == null ? 0 : 1 + Depth(t.parent); }
@@ -200,7 +200,6 @@ namespace UnityEngine
                 if (force > j.breakForce)
                 {
                     j.broken = true;
-                    j.gameObject.SendMessage("OnJointBreak", force, SendMessageOptions.DontRequireReceiver);
                     Object.Destroy(j);
                     continue;
                 }

@@ -4,7 +4,7 @@ namespace UnityEngine
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
     [System.Flags]
-    public enum RigidbodyConstraints { None = 0, FreezeRotationX = 16, FreezeRotationZ = 64 }
+    public enum RigidbodyConstraints { FreezeRotationX = 16, FreezeRotationZ = 64 }
 
     public class Rigidbody : Component
     {
@@ -31,8 +31,8 @@ namespace UnityEngine
         public void MovePosition(Vector3 p) { transform.position = p; }
         public void MoveRotation(Quaternion q) { transform.rotation = q; }
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) { Add(f, mode, ref accel, ref dv); }
-        public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(f), mode); }
-        public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) { Add(transform.TransformDirection(t), mode, ref angAccel, ref dw); }
+        public void AddRelativeForce(Vector3 f, ForceMode mode) { AddForce(transform.TransformDirection(f), mode); }
+        public void AddRelativeTorque(Vector3 t, ForceMode mode) { Add(transform.TransformDirection(t), mode, ref angAccel, ref dw); }
 
         // Pushes away from the centre, falling off linearly to nothing at the radius.
         public void AddExplosionForce(float force, Vector3 centre, float radius)

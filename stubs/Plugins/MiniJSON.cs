@@ -1,5 +1,4 @@
 // Stand-in for the MiniJSON bundled with Unity Ads: Deserialize handed on to System.Text.Json.
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 
